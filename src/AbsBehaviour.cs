@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public abstract class AbsBehaviour<T> : MonoBehaviour where T : class, new()
+{
+	private static T _instance;
+
+	public static T Instance
+	{
+		get
+		{
+			// If no instance has woken yet, the getter builds one with new; for a MonoBehaviour
+			// that object is not attached to any GameObject.
+			if (_instance == null)
+			{
+				_instance = new T();
+			}
+			return _instance;
+		}
+	}
+
+	void Awake()
+	{
+		// Whichever instance wakes last replaces the cached one.
+		_instance = this as T;
+	}
+}
