@@ -16,10 +16,7 @@ public class AddInvertedMeshCollider : MonoBehaviour
 
     public void CreateInvertedMeshCollider()
     {
-        InvertMesh();
-
-        // Since Awake already inverted the mesh, calling this afterwards reverses the winding back
-        // before the collider is added.
+        // Awake has already inverted the mesh, so the collider takes the inverted winding.
         gameObject.AddComponent<MeshCollider>();
     }
 

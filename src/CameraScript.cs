@@ -142,9 +142,8 @@ public class CameraScript : MonoBehaviour
 		while (true)
 		{
 			yield return null;
-			// Drains the offset at one unit per second, so an offset of 20 needs 20 s to reach
-			// zero, longer than the default 5 s window.
-			_offset = Mathf.Clamp(_offset - Time.smoothDeltaTime, 0.0f, _maxOffset);
+			// Drains _maxOffset per second, so a full offset is gone within one second.
+			_offset = Mathf.Clamp(_offset - (_maxOffset * Time.smoothDeltaTime), 0.0f, _maxOffset);
 		}
 	}
 

@@ -111,8 +111,7 @@ public class CoinsPanelScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// For a gift or banner the gift amount is counted up as well as the ad amount, so two count-up
-	/// coroutines run together.
+	/// A gift or banner counts up the gift amount, the ad panel the ad amount.
 	/// </summary>
 	public void AddCoins()
 	{
@@ -121,9 +120,12 @@ public class CoinsPanelScript : MonoBehaviour
 			OnCoinsReceived.Invoke();
 			StartCoroutine(IncreaseCoins(_coinsInFreeGift));
 		}
+		else
+		{
+			StartCoroutine(IncreaseCoins(_coinsForWatchAd));
+		}
 
 		SFXControllerScript.Instance.Play("candyCounter");
-		StartCoroutine(IncreaseCoins(_coinsForWatchAd));
 	}
 
 	/// <summary>

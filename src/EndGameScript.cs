@@ -58,7 +58,8 @@ public class EndGameScript : MonoBehaviour
 
     };
 
-    private readonly string _url = "http://timeserver.example/timer.php?action=getservertime";
+    [SerializeField]
+    private string _url = "http://timeserver.example/timer.php?action=getservertime";
 
     [SerializeField]
     private int _basePrice = 10;
@@ -82,6 +83,7 @@ public class EndGameScript : MonoBehaviour
         SmallContinueScript.OnGameNoContinue += CheckGift;
         MagnetoScript.OnGameOver += EndGame;
         CoinsPanelScript.OnCoinsReceived += SetTimer;
+        OnTimeReceived += TimeChecker;
     }
 
     private void OnDestroy()
@@ -89,6 +91,7 @@ public class EndGameScript : MonoBehaviour
         SmallContinueScript.OnGameNoContinue -= CheckGift;
         MagnetoScript.OnGameOver -= EndGame;
         CoinsPanelScript.OnCoinsReceived -= SetTimer;
+        OnTimeReceived -= TimeChecker;
     }
 
     private void Start()
@@ -230,6 +233,18 @@ public class EndGameScript : MonoBehaviour
                 OnTimeReceived(false, DateTime.Now, gift);
             }
         }
+        else
+        {
+            // The start-up check tells the banner how many seconds are left until the next gift.
+            double timestamp = 0;
+            bool succeed = wwwRequest.isDone && string.IsNullOrEmpty(wwwRequest.error);
+            if (succeed)
+            {
+                double.TryParse(wwwRequest.text, out timestamp);
+            }
+            DateTime date = succeed ? TimestampToDateTime(timestamp) : DateTime.Now;
+            OnCheckDiff(succeed, GiftTimer - (int)(date - LastCheckDate()).TotalSeconds);
+        }
     }
 
     private void SetLastCheck(bool succeed, DateTime date)
@@ -247,13 +262,7 @@ public class EndGameScript : MonoBehaviour
     /// </summary>
     private void CheckIfCanShowGiftPopup(bool succeed, DateTime date)
     {
-        DateTime lastDate = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        if (PlayerPrefs.HasKey(LASTCHECKKEY))
-        {
-            double timestamp;
-            double.TryParse(PlayerPrefs.GetString(LASTCHECKKEY), out timestamp);
-            lastDate = TimestampToDateTime(timestamp);
-        }
+        DateTime lastDate = LastCheckDate();
 
         if (succeed && ((date - lastDate).TotalSeconds >= GiftTimer))
         {
@@ -266,6 +275,18 @@ public class EndGameScript : MonoBehaviour
             SmallContinueScript.OnGameContinueSkipped();
             StartCoroutine(TriggerHUDAnimation());
         }
+    }
+
+    private DateTime LastCheckDate()
+    {
+        DateTime lastDate = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        if (PlayerPrefs.HasKey(LASTCHECKKEY))
+        {
+            double timestamp;
+            double.TryParse(PlayerPrefs.GetString(LASTCHECKKEY), out timestamp);
+            lastDate = TimestampToDateTime(timestamp);
+        }
+        return lastDate;
     }
 
     /// <summary>

@@ -36,9 +36,8 @@ public class HudScript : MonoBehaviour
         MagnetoScript.OnPreStart += PreStart;
         MagnetoScript.OnObstacleGlued += UpdateScore;
         MagnetoScript.OnGameOver += CheckScore;
-        // Both no-shield and no-magnet flags are cancelled by the shield event.
         MagnetoScript.OnUseShield += CancelNoShieldAchivement;
-        MagnetoScript.OnUseShield += CancelNoMagnetAchivement;
+        MagnetoScript.OnUseMagnet += CancelNoMagnetAchivement;
 
         // Starts hidden; the pre-start event turns it on. The static hud reference is still set
         // while inactive.
@@ -58,7 +57,7 @@ public class HudScript : MonoBehaviour
         MagnetoScript.OnObstacleGlued -= UpdateScore;
         MagnetoScript.OnGameOver -= CheckScore;
         MagnetoScript.OnUseShield -= CancelNoShieldAchivement;
-        MagnetoScript.OnUseShield -= CancelNoMagnetAchivement;
+        MagnetoScript.OnUseMagnet -= CancelNoMagnetAchivement;
     }
 
     private void PreStart(MagnetoScript magneto)

@@ -62,6 +62,10 @@ public class PopupScript : MonoBehaviour
 
     public void Interrupt()
     {
+        if (_timerCoroutine != null)
+        {
+            StopCoroutine(_timerCoroutine);
+        }
     }
 
     public void NoAds()

@@ -99,15 +99,14 @@ public class Realization :ScrollableCell
                 }
 			break;
 		case 7:
-			// This key repeats the "current_" prefix, unlike the other marker keys.
-			if (PlayerPrefs.HasKey("current_current_statistcsJar_10")) {
+			if (PlayerPrefs.HasKey("current_statistcsJar_10")) {
 				refreshObj(x);
 				refreshBtn(x);
                  Debug.Log("完成当前任务");
             }
 			break;
 		case 8:
-			if (PlayerPrefs.HasKey("current_current_statistcsJar_30")) {
+			if (PlayerPrefs.HasKey("current_statistcsJar_30")) {
 				refreshObj(x);
 				refreshBtn(x);
                  Debug.Log("完成当前任务");

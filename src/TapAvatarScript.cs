@@ -20,6 +20,7 @@ public class TapAvatarScript : MonoBehaviour
     {
         if (Vector3.Distance(_mouseDownPos, Input.mousePosition) < _maxDistance)
         {
+            OnTapAvatar(transform);
         }
     }
 }

@@ -482,8 +482,7 @@ public class Task : MonoBehaviour
         }
         if (PlayerPrefs.GetString("describe3").Contains("Mouse"))
         {
-            // The Mouse task counts names containing "seal".
-            if (name.Contains("seal")) 
+            if (name.Contains("mouse")) 
             {
                 checkpoint_1(3); //执行累计次数加爱
                 Debug.Log("执行当前任务");
