@@ -1,0 +1,26 @@
+// Shared set-up for the tests: a clean scene and clean prefs for each test; the log lines the stand-ins write.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> Log = new List<string>();
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        Application.logMessageReceived += OnLog;
+    }
+
+    void OnLog(string condition, string stackTrace, LogType type) => Log.Add(condition);
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        Engine.Reset();
+    }
+}
