@@ -1,0 +1,9 @@
+namespace PELRINEX
+{
+	interface IAppRaterBridge
+	{
+		void ShowRatingDialog();
+
+		void SetFirstShowTime(int hours);
+	}
+}

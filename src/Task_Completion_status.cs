@@ -1,0 +1,4 @@
+public enum Task_Completion_status
+{
+    FINISH
+}
