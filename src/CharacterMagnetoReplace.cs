@@ -31,7 +31,8 @@ public class CharacterMagnetoReplace : MonoBehaviour
     {
         RemoveAvatar();
         CurrentAvatarName = GameStateSingleton.Instance.GetCurrentAvatar();
-        _model = Instantiate(Resources.Load<GameObject>("Characters/" + CurrentAvatarName), transform);
+        _model = (GameObject)Instantiate(Resources.Load("Characters/" + CurrentAvatarName));
+        _model.transform.SetParent(transform, false);
     }
 
     public void RemoveAvatar()

@@ -16,6 +16,16 @@ public abstract class GameTest : IDisposable
         Application.logMessageReceived += OnLog;
     }
 
+    /// <summary>The sound object most scripts play through, as the scene has it; returns its source.</summary>
+    protected static AudioSource Sfx()
+    {
+        GameObject sfx = new GameObject("sfx");
+        sfx.AddComponent<AudioHighPassFilter>();
+        AudioSource source = sfx.AddComponent<AudioSource>();
+        sfx.AddComponent<SFXControllerScript>();
+        return source;
+    }
+
     void OnLog(string condition, string stackTrace, LogType type) => Log.Add(condition);
 
     public void Dispose()

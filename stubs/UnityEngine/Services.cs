@@ -102,13 +102,14 @@ namespace UnityEngine
         internal static void Reset() => loaded.Clear();
     }
 
-    public enum KeyCode { None = 0, Delete = 127, Home = 278 }
+    public enum KeyCode { None = 0, Delete = 127, Home = 278, Mouse0 = 323 }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), nextDown = new HashSet<KeyCode>(), nextUp = new HashSet<KeyCode>();
         // The setter is stand-in only: the host moves the pointer.
         public static Vector3 mousePosition { get; set; }
+        public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         // Stand-in only: the host presses or releases a key; GetKeyDown/GetKeyUp report it during the next frame.
@@ -141,11 +142,12 @@ namespace UnityEngine
     // A real HTTP GET, started at once and never blocking the frame.
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly Task<string> body;
         string err;
-        public WWW(string url) => body = Get(url);
+        // Frames take no real time here, so the request is answered within the frame that makes it.
+        public WWW(string url) { body = Get(url); body.Wait(); }
         async Task<string> Get(string url)
         {
             try
