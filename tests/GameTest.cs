@@ -8,6 +8,8 @@ using UnityEngine;
 public abstract class GameTest : IDisposable
 {
     protected readonly List<string> Log = new List<string>();
+    /// <summary>Exceptions the engine caught in game code; a test fails on any it leaves here.</summary>
+    protected readonly List<string> Exceptions = new List<string>();
 
     protected GameTest()
     {
@@ -26,11 +28,16 @@ public abstract class GameTest : IDisposable
         return source;
     }
 
-    void OnLog(string condition, string stackTrace, LogType type) => Log.Add(condition);
+    void OnLog(string condition, string stackTrace, LogType type)
+    {
+        Log.Add(condition);
+        if (type == LogType.Exception) Exceptions.Add(condition);
+    }
 
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
         Engine.Reset();
+        Xunit.Assert.Empty(Exceptions);
     }
 }
