@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GiftBannerTests;
+
+// The mends to the first commit's broken joins (GAPS section 4).
+public class MendTests : GameTest
+{
+    [Fact]
+    public void InterruptStopsThePopupTimer()
+    {
+        GameObject g = new GameObject();
+        g.AddComponent<Animator>();
+        PopupScript popup = g.AddComponent<PopupScript>();
+        Slider slider = Ui<Slider>();
+        Engine.SetField(popup, "_slider", slider);
+        g.SetActive(true);
+        popup.Show();
+        Engine.Run(1);
+        popup.Interrupt();
+        float left = slider.value;
+        Engine.Run(1);
+        Assert.InRange(left, 0.85f, 0.95f);
+        Assert.Equal(left, slider.value);
+    }
+
+    [Fact]
+    public void ATapRaisesOnTapAvatarADragDoesNot()
+    {
+        GameObject g = new GameObject();
+        g.AddComponent<TapAvatarScript>();
+        List<Transform> taps = new List<Transform>();
+        TapAvatarScript.TapAvatarHandler h = taps.Add;
+        TapAvatarScript.OnTapAvatar += h;
+        foreach (float x in new[] { 9f, 11f })
+        {
+            Input.mousePosition = Vector3.zero;
+            g.SendMessage("OnMouseDown");
+            Input.mousePosition = new Vector3(x, 0, 0);
+            g.SendMessage("OnMouseUp");
+        }
+        TapAvatarScript.OnTapAvatar -= h;
+        Assert.Equal(new[] { g.transform }, taps);
+    }
+
+    [Fact]
+    public void TheGiftPanelCountsUpTheGiftTheAdPanelTheAd()
+    {
+        Sfx();
+        CoinsPanelScript panel = Panel(out Text total);
+        GameStateSingleton.Instance.TotalCoins = 100;
+        panel.InitAnimation();
+        panel.SetGiftPanel();
+        panel.AddCoins();
+        Engine.Run(1);
+        Assert.Equal(110, GameStateSingleton.Instance.TotalCoins);
+        panel.InitAnimationAfterAd();
+        panel.SetEarnCoinsPanel();
+        panel.AddCoins();
+        Engine.Run(2);
+        Assert.Equal(145, GameStateSingleton.Instance.TotalCoins);
+    }
+
+    [Fact]
+    public void TheColliderTakesTheInvertedWinding()
+    {
+        GameObject g = new GameObject();
+        g.AddComponent<MeshFilter>().mesh.triangles = new[] { 0, 1, 2 };
+        g.AddComponent<AddInvertedMeshCollider>().CreateInvertedMeshCollider();
+        Assert.NotNull(g.GetComponent<MeshCollider>());
+        Assert.Equal(new[] { 2, 1, 0 }, g.GetComponent<MeshFilter>().mesh.triangles);
+    }
+
+    [Fact]
+    public void TheMouseTaskCountsTheMouseBall()
+    {
+        GameObject g = new GameObject();
+        g.SetActive(false);
+        Task task = g.AddComponent<Task>();
+        PlayerPrefs.SetString("describe3", Singletons<TaskManager>.Instance.GetItem(21).Describe);
+        task.taskCollection("seal");
+        Assert.Equal(0, PlayerPrefs.GetInt("checkpoint_3"));
+        task.taskCollection("mouse");
+        Assert.Equal(1, PlayerPrefs.GetInt("checkpoint_3"));
+    }
+
+    [Fact]
+    public void OnlyTheMagnetCancelsTheNoMagnetReport()
+    {
+        Add<HudScript>("_bestScore", Ui<Text>(), "_currentScore", Ui<Text>(), "_screenshotScore", Ui<Text>(), "_coins", Ui<Text>());
+        MagnetoScript.OnPreStart(null);
+        GameStateSingleton.Instance.CurrentScore = 10;
+        const string report = "Social.ReportProgress NoMagnet 100";
+        MagnetoScript.OnUseShield(null);
+        MagnetoScript.OnObstacleGlued(null, null, 0);
+        Assert.Contains(report, Log);
+        Log.Clear();
+        MagnetoScript.OnUseMagnet(null);
+        MagnetoScript.OnObstacleGlued(null, null, 0);
+        Assert.DoesNotContain(report, Log);
+    }
+
+    [Fact]
+    public void TheCameraOffsetDrainsWithinItsWindow()
+    {
+        new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
+        CameraScript cam = Add<CameraScript>("_follow", new GameObject().transform, "_offsetTime", 0.5f,
+            "_focusOffsets", new Vector2[3], "_positionOffsets", new Vector2[3]);
+        TutorialScript.OnTutorialFinished();
+        Engine.Run(7);
+        Assert.InRange(cam.transform.position.z, 19f, 20f);
+        MagnetoScript.OnObstacleGlued(null, null, 0);
+        Engine.Run(4);
+        Assert.InRange(cam.transform.position.z, 0f, 0.5f);
+    }
+
+    [Fact]
+    public void JarOneGameAchievementsReadTheMarkers()
+    {
+        GameObject show = new GameObject();
+        Text speed = Ui<Text>();
+        Realization cell = Add<Realization>("hideBtn", new GameObject(), "showBtn", show, "finBtn", new GameObject(),
+            "SpeedTxt", speed, "Skill", Ui<Image>());
+        SaveAchieventData save = Add<SaveAchieventData>();
+        for (int i = 0; i < 10; i++) save.statistcsJar(1);
+        cell.finish_Achevment(8);
+        Assert.False(show.activeSelf);
+        cell.finish_Achevment(7);
+        Assert.True(show.activeSelf);
+        Assert.Equal("10/10", speed.text);
+        for (int i = 0; i < 20; i++) save.statistcsJar(1);
+        cell.finish_Achevment(8);
+        Assert.True(show.activeSelf);
+        Assert.Equal("30/30", speed.text);
+    }
+}
