@@ -78,7 +78,7 @@ public class msyandroidCallback : MonoBehaviour
     public void getLoginResult(string loginResult)
     {
         Debug.Log("登陆成功的参数"+loginResult);
-        getloginPar(loginResult, 1);
+        userId = getloginPar(loginResult, 1);
     }
     public string getloginPar(string loginResult, int index)
     {
