@@ -33,21 +33,17 @@ public class UITestScript : MonoBehaviour {
 	}
 	
 	public void CheckGift(){
-		// Panels hide themselves in Awake: each is made active before it shows, as EndGameScript does.
 		// _lastCheck starts at the default DateTime, so the first call always shows the gift.
 		// After that the gift comes at most once per 180 s, with prize and coins alternating
 		// between gifts.
 		if((System.DateTime.Now - _lastCheck).TotalSeconds >= _giftTimer){
 			_lastCheck = System.DateTime.Now;
-			_gift.gameObject.SetActive(true);
 			_gift.Show();
 		} else {
 			if(_givePrize){
-				_prize.gameObject.SetActive(true);
 				_prize.Show();
 			}
 			else {
-				_coins.gameObject.SetActive(true);
 				_coins.Show();
 			}
 			_givePrize = !_givePrize;
@@ -59,10 +55,8 @@ public class UITestScript : MonoBehaviour {
 		_hud.TriggerAnimation();
 		// An even value from 0..9 is a half chance. Range(0,20) gives 0..19.
 		if(Random.Range(0,10)%2==0){
-			_continue.gameObject.SetActive(true);
 			_continue.Show(Random.Range(0,20));
 		} else {
-			_smallContinue.gameObject.SetActive(true);
 			_smallContinue.Show(Random.Range(0,20));
 		}
 	}	

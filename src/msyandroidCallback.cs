@@ -78,7 +78,7 @@ public class msyandroidCallback : MonoBehaviour
     public void getLoginResult(string loginResult)
     {
         Debug.Log("登陆成功的参数"+loginResult);
-        userId = getloginPar(loginResult, 1);
+        getloginPar(loginResult, 1);
     }
     public string getloginPar(string loginResult, int index)
     {

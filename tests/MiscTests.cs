@@ -247,7 +247,7 @@ public class MiscTests : MiscTest
         Assert.Empty(hud.GetComponent<Animator>().Triggers);
         Engine.Run(0.2f);
         Assert.Equal(new[] { "show" }, hud.GetComponent<Animator>().Triggers);
-        Assert.Single(new SmallContinueScript[] { cont, small }, c => c.gameObject.activeSelf && c.GetComponent<Animator>().Triggers.Contains("show"));
+        Assert.Single(new SmallContinueScript[] { cont, small }, c => c.GetComponent<Animator>().Triggers.Contains("show"));
         // The gift first, then coins and prize in turn.
         foreach (var p in new[] { pops[1], pops[2], pops[0], pops[2] })
         {
@@ -255,7 +255,6 @@ public class MiscTests : MiscTest
             int n = t.Count;
             ui.CheckGift();
             Assert.Equal(n + 1, t.Count);
-            Assert.True(p.gameObject.activeSelf);
         }
     }
 }

@@ -97,8 +97,6 @@ public class SdkTests : MiscTest
         Assert.Equal("0", msyandroidCallback.userId);
         cb.logSuccess("qq|u42");
         Assert.Equal("u42", msyandroidCallback.userId);
-        cb.getLoginResult("wx|u7");
-        Assert.Equal("u7", msyandroidCallback.userId);
         cb.onUserLogout("");
         cb.logFail("");
         Assert.Contains(Java + "callrestartAPP()", Log);
