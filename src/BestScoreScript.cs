@@ -83,6 +83,7 @@ public class BestScoreScript : MonoBehaviour
 		transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		_magneto = null;
 		_direction = BlockDirection.UP;
+		_currentPoint = magneto.View.position;
 
 		GameStateSingleton.Instance.CurrentDistance = 0f;
 		_additiveValue = 0f;

@@ -200,6 +200,10 @@ public class GameplayTests : GameTest
         Assert.Equal(30 - ball.View.position.x, GameStateSingleton.Instance.CurrentDistance, 1f);
         Assert.Contains("Social.ReportProgress RookieDistance 100", Log);
         Assert.True(cam.transform.forward.x < -0.5f);
+        // The next run measures from its start again, not from the last corner.
+        Play();
+        Engine.Run(1);
+        Assert.Equal(Z, GameStateSingleton.Instance.CurrentDistance, 1f);
     }
 
     [Fact]
