@@ -18,6 +18,19 @@ public abstract class GameTest : IDisposable
         Application.logMessageReceived += OnLog;
     }
 
+    // Adds T to g (or a new object) as a scene load would: serialized fields (name, value pairs) set before Awake.
+    protected static T Make<T>(GameObject g, params object[] fields) where T : Component
+    {
+        g ??= new GameObject(typeof(T).Name);
+        g.SetActive(false);
+        T c = g.AddComponent<T>();
+        for (int i = 0; i < fields.Length; i += 2) Engine.SetField(c, (string)fields[i], fields[i + 1]);
+        g.SetActive(true);
+        return c;
+    }
+
+    protected static T Make<T>(params object[] fields) where T : Component => Make<T>(null, fields);
+
     /// <summary>The sound object most scripts play through, as the scene has it; returns its source.</summary>
     protected static AudioSource Sfx()
     {

@@ -24,16 +24,7 @@ public class GameplayTests : GameTest
     static T On<T>(string name = "o") where T : Component => new GameObject(name).AddComponent<T>();
     static Text T() => On<Text>();
 
-    // Adds a component with its serialized fields set before it wakes, as a scene load does.
-    static T Add<T>(object at, params object[] f) where T : Component
-    {
-        GameObject g = at as GameObject ?? ((Component)at).gameObject;
-        g.SetActive(false);
-        T c = g.AddComponent<T>();
-        for (int i = 0; i < f.Length; i += 2) Engine.SetField(c, (string)f[i], f[i + 1]);
-        g.SetActive(true);
-        return c;
-    }
+    static T Add<T>(object at, params object[] f) where T : Component => Make<T>(at as GameObject ?? ((Component)at).gameObject, f);
 
     // A road object (obstacle, bonus, coin, block) at the ball's height.
     static T Put<T>(string name, float x, float z, params object[] f) where T : Component

@@ -6,17 +6,6 @@ using Xunit;
 // Job 9: the free-gift banner, the time server, the gift coins and the stored last check.
 public class GiftBannerTests : GameTest
 {
-    /// <summary>A component on a new object, its serialized fields (name, value pairs) set before it wakes.</summary>
-    public static T Add<T>(params object[] f) where T : Component
-    {
-        GameObject g = new GameObject(typeof(T).Name);
-        g.SetActive(false);
-        T c = g.AddComponent<T>();
-        for (int i = 0; i < f.Length; i += 2) Engine.SetField(c, (string)f[i], f[i + 1]);
-        g.SetActive(true);
-        return c;
-    }
-
     public static T Ui<T>() where T : Component
     {
         GameObject g = new GameObject(typeof(T).Name);
@@ -28,7 +17,7 @@ public class GiftBannerTests : GameTest
     public static CoinsPanelScript Panel(out Text total)
     {
         total = Ui<Text>();
-        return Add<CoinsPanelScript>("_addCoins", Ui<Text>(), "_allCoins", total, "_animator", Ui<Animator>(),
+        return Make<CoinsPanelScript>("_addCoins", Ui<Text>(), "_allCoins", total, "_animator", Ui<Animator>(),
             "_animator_Camera", Ui<Animator>(), "_cukierekSpriteRendererContainer", new GameObject(), "_canvas", Ui<Canvas>());
     }
 
@@ -42,9 +31,9 @@ public class GiftBannerTests : GameTest
     {
         Sfx();
         _timer = Ui<Text>(); _getNow = Ui<Text>(); _button = Ui<Button>(); _animator = Ui<Animator>();
-        _banner = Add<FreeGiftBannerScript>("_timer", _timer, "_greeGiftText", Ui<Text>(), "_getNowText", _getNow,
+        _banner = Make<FreeGiftBannerScript>("_timer", _timer, "_greeGiftText", Ui<Text>(), "_getNowText", _getNow,
             "_button", _button, "_animator", _animator, "_mainPanelAnimator", Ui<Animator>());
-        Add<EndGameScript>("_url", url);
+        Make<EndGameScript>("_url", url);
     }
 
     static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -88,7 +88,7 @@ public class MendTests : GameTest
     [Fact]
     public void OnlyTheMagnetCancelsTheNoMagnetReport()
     {
-        Add<HudScript>("_bestScore", Ui<Text>(), "_currentScore", Ui<Text>(), "_screenshotScore", Ui<Text>(), "_coins", Ui<Text>());
+        Make<HudScript>("_bestScore", Ui<Text>(), "_currentScore", Ui<Text>(), "_screenshotScore", Ui<Text>(), "_coins", Ui<Text>());
         MagnetoScript.OnPreStart(null);
         GameStateSingleton.Instance.CurrentScore = 10;
         const string report = "Social.ReportProgress NoMagnet 100";
@@ -105,7 +105,7 @@ public class MendTests : GameTest
     public void TheCameraOffsetDrainsWithinItsWindow()
     {
         new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
-        CameraScript cam = Add<CameraScript>("_follow", new GameObject().transform, "_offsetTime", 0.5f,
+        CameraScript cam = Make<CameraScript>("_follow", new GameObject().transform, "_offsetTime", 0.5f,
             "_focusOffsets", new Vector2[3], "_positionOffsets", new Vector2[3]);
         TutorialScript.OnTutorialFinished();
         Engine.Run(7);
@@ -120,9 +120,9 @@ public class MendTests : GameTest
     {
         GameObject show = new GameObject();
         Text speed = Ui<Text>();
-        Realization cell = Add<Realization>("hideBtn", new GameObject(), "showBtn", show, "finBtn", new GameObject(),
+        Realization cell = Make<Realization>("hideBtn", new GameObject(), "showBtn", show, "finBtn", new GameObject(),
             "SpeedTxt", speed, "Skill", Ui<Image>());
-        SaveAchieventData save = Add<SaveAchieventData>();
+        SaveAchieventData save = Make<SaveAchieventData>();
         for (int i = 0; i < 10; i++) save.statistcsJar(1);
         cell.finish_Achevment(8);
         Assert.False(show.activeSelf);

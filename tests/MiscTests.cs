@@ -6,23 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public abstract class MiscTest : GameTest
-{
-    // Adds T to g (or a new object) as a scene load would: serialized fields (name, value pairs) set before Awake.
-    protected static T Make<T>(GameObject g, params object[] fields) where T : Component
-    {
-        g ??= new GameObject(typeof(T).Name);
-        g.SetActive(false);
-        T c = g.AddComponent<T>();
-        for (int i = 0; i < fields.Length; i += 2) Engine.SetField(c, (string)fields[i], fields[i + 1]);
-        g.SetActive(true);
-        return c;
-    }
-
-    protected static T Make<T>(params object[] fields) where T : Component => Make<T>(null, fields);
-}
-
-public class MiscTests : MiscTest
+public class MiscTests : GameTest
 {
     [Fact]
     public void SplashLoadsSceneOneAfterItsDelay()

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SdkTests : MiscTest
+public class SdkTests : GameTest
 {
     const string Java = "AndroidJavaClass com.evlavia.jelly.MainActivity.";
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ShopTests : MiscTest
+public class ShopTests : GameTest
 {
     static GameStateSingleton Game => GameStateSingleton.Instance;
 

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class TaskTests : MiscTest
+public class TaskTests : GameTest
 {
     static GameStateSingleton Game => GameStateSingleton.Instance;
     static Tasks Row(int id) => Singletons<TaskManager>.Instance.GetItem(id);

@@ -5,7 +5,7 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
 
-public class VisualTests : MiscTest
+public class VisualTests : GameTest
 {
     [Fact]
     public void FpsBlinkSpriteCycleShakeAndLightFollowTime()
