@@ -103,10 +103,10 @@ public class MiscTests : GameTest
         }
         Swipe(100, 500); // back from the first page: ignored
         Page(0);
+        Swipe(500, 100);
+        Page(1);
         tut.OnTap();
         Engine.Run(1.1f);
-        Page(1);
-        Swipe(500, 100);
         Page(2);
         Swipe(100, 500);
         Page(1);

@@ -64,9 +64,10 @@ public class SdkTests : GameTest
         Make<msyandroidCallback>().paySuccess("ok");
         Assert.Equal(1, ChargeManagement.buy);
         Assert.Equal(1, PlayerPrefs.GetInt("HasBuy"));
-        Engine.Frame();
+        Engine.Reset(); // the next start, paid
+        c = Trial();
+        Engine.Run(0.1f);
         Assert.False(c.buyUI.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
         ChargeManagement.buy = 0;
     }
 

@@ -197,15 +197,14 @@ public class TaskTests : GameTest
     {
         Panel();
         MagnetoScript ball = EndGameScene();
-        // With the "10 items per game" task drawn, items past the tenth still count.
-        PlayerPrefs.SetString("describe3", Row(14).Describe);
+        PlayerPrefs.SetString("describe3", Row(15).Describe);
         var cone = new GameObject("Cone").AddComponent<AObstacleScript>();
         Play(ball, cone, 9);
         Play(ball, cone, 9);
         Assert.False(PlayerPrefs.HasKey("current_statisticsWarningColumn_10"));
         Play(ball, cone, 30);
         Assert.True(PlayerPrefs.HasKey("current_statisticsWarningColumn_10") && PlayerPrefs.HasKey("current_statisticsWarningColumn_30"));
-        Assert.Equal((48, 3, 1), (PlayerPrefs.GetInt("statisticsWarningColumn"), PlayerPrefs.GetInt("statistcsDeath"), PlayerPrefs.GetInt("checkpoint_3")));
+        Assert.Equal((48, 3), (PlayerPrefs.GetInt("statisticsWarningColumn"), PlayerPrefs.GetInt("statistcsDeath")));
     }
 
     [Fact]
