@@ -152,7 +152,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
         {
             if (routine == null) return null;
             if (b.go == null || !b.go.activeInHierarchy)
@@ -160,7 +160,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = b, routine = routine, method = method };
+            var c = new Coroutine { owner = b, routine = routine };
             routines.Add(c);
             Step(c);
             return c;
@@ -174,7 +174,7 @@ namespace UnityEngine
             if (c.done) return;
             if (!more) { c.done = true; routines.Remove(c); return; }
             var y = c.routine.Current;
-            if (y is IEnumerator nested) y = StartCoroutine(c.owner, nested, null);
+            if (y is IEnumerator nested) y = StartCoroutine(c.owner, nested);
             c.wait = y;
             c.frame = frame;
             c.until = y is WaitForSeconds w ? Time.time + w.seconds : 0;

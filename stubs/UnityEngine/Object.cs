@@ -19,7 +19,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && dead;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name + " (" + GetType().FullName + ")";
         internal Object Copy() => (Object)MemberwiseClone();
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
@@ -84,7 +83,7 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().ToArray();
         public T GetComponentInParent<T>()
         {
             for (var t = tr; t != null; t = t.parent)
@@ -100,9 +99,7 @@ namespace UnityEngine
                 foreach (var g in k.gameObject.Tree(all)) yield return g;
         }
 
-        public void SendMessage(string methodName) => Send(methodName, null, false);
-        public void SendMessage(string methodName, object value) => Send(methodName, value, true);
-        void Send(string method, object value, bool hasArg)
+        public void SendMessage(string method)
         {
             if (!activeInHierarchy) return;
             bool found = false;
@@ -110,10 +107,10 @@ namespace UnityEngine
                 for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
                     var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (hasArg ? 1 : 0));
+                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 0);
                     if (m == null) continue;
                     found = true;
-                    Engine.Invoke(c, m, hasArg ? new[] { value } : null);
+                    Engine.Invoke(c, m, null);
                     break;
                 }
             if (!found) Debug.LogError("SendMessage " + method + " has no receiver!");
@@ -162,7 +159,6 @@ namespace UnityEngine
         public Quaternion rotation { get => par == null ? lr : par.rotation * lr; set => lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         Vector3 ToWorld(Vector3 p) { var v = lp + lr * Vector3.Scale(ls, p); return par == null ? v : par.ToWorld(v); }
         Vector3 ToLocal(Vector3 w)
@@ -212,24 +208,21 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public MonoBehaviour() { }
         public static void print(object message) => Debug.Log(message);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
         {
             for (var t = GetType(); t != null; t = t.BaseType)
             {
                 var m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m != null) return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+                if (m != null) return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
             }
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.routine == routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.method == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
     }
 
     public class ScriptableObject : Object
@@ -244,7 +237,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal object wait;
         internal float until;
         internal int frame;

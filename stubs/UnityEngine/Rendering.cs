@@ -7,8 +7,8 @@ using StbImageWriteSharp;
 namespace UnityEngine
 {
     public enum DepthTextureMode { None = 0, Depth = 1 }
-    public enum TransparencySortMode { Default, Perspective, Orthographic }
-    public enum LightShadows { None, Hard, Soft }
+    public enum TransparencySortMode { Default, Orthographic }
+    public enum LightShadows { None, Hard }
     public enum TextureFormat { RGB24 = 3 }
 
     public sealed class Camera : Behaviour
@@ -113,7 +113,7 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         Mesh m;
-        public Mesh mesh { get => m ?? (m = new Mesh()); set => m = value; }
+        public Mesh mesh => m ?? (m = new Mesh());
     }
 
     public sealed class MeshCollider : Component { }
@@ -140,7 +140,7 @@ namespace UnityEngine
     {
         // Stand-in only: the clip last started by Play or PlayOneShot.
         public AudioClip LastPlayed;
-        public AudioClip clip { get; set; }
+        public AudioClip clip { get; }
         public float volume { get; set; } = 1;
         public void Play() => LastPlayed = clip;
         public void PlayOneShot(AudioClip clip) => LastPlayed = clip;
@@ -156,5 +156,5 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine.iOS
 {
-    public enum DeviceGeneration { Unknown }
+    public enum DeviceGeneration { }
 }

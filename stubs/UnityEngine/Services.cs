@@ -12,13 +12,12 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Log = 3, Exception = 4 }
     public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
     public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
         internal static void Exception(Exception e) { Console.WriteLine(e); Application.Raise(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception); }
         static void Write(object message, LogType type)
@@ -102,7 +101,7 @@ namespace UnityEngine
         internal static void Reset() => loaded.Clear();
     }
 
-    public enum KeyCode { None = 0, Delete = 127, Home = 278, Mouse0 = 323 }
+    public enum KeyCode { Delete = 127, Home = 278, Mouse0 = 323 }
 
     public static class Input
     {
