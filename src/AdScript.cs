@@ -2,8 +2,7 @@ using Assets.Plugins.JSDataSDK;
 using UnityEngine;
 
 /// <summary>
-/// Ad state for the continue and end offers. The ad side never calls back, so nothing raises the
-/// two events here.
+/// Ad state for the continue and end offers; nothing in the game raises the two events.
 /// </summary>
 public class AdScript : MonoBehaviour
 {

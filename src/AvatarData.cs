@@ -69,9 +69,6 @@ public class AvatarData : ScriptableObject
         new AvatarEntry("lemon"),
     };
 
-    // An unknown prefab reads as a null name with no effect and no tone.
-    private static readonly AvatarEntry Unknown = new AvatarEntry(null);
-
     public string GetAvatarName(string prefab)
     {
         return Find(prefab).AvatarName;
@@ -89,6 +86,6 @@ public class AvatarData : ScriptableObject
 
     private AvatarEntry Find(string prefab)
     {
-        return Avatars.Find(a => a.AvatarPrefab == prefab) ?? Unknown;
+        return Avatars.Find(a => a.AvatarPrefab == prefab);
     }
 }

@@ -82,6 +82,16 @@ public class ChargeManagement : MonoBehaviour
 
     }
 
+    // FixedUpdate stops while the buy screen holds Time.timeScale at 0, so a purchase made there
+    // hides the screen here.
+    void Update()
+    {
+        if (buy != 0 && buyUI.activeSelf)
+        {
+            buyUI.SetActive(false);
+        }
+    }
+
     public void GoToBuy()
     {
         buyUI.SetActive(true);

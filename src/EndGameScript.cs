@@ -252,6 +252,7 @@ public class EndGameScript : MonoBehaviour
         if (succeed)
         {
             PlayerPrefs.SetString(LASTCHECKKEY, (DateTimeToTimestamp(date).ToString()));
+            OnCheckDiff(true, GiftTimer);
         }
     }
 

@@ -132,6 +132,7 @@ public class SmallContinueScript : MonoBehaviour
 			_slider.value = (_decisionTime - _timer) / _decisionTime;
 		}
 		_animator.SetTrigger("show");
+		SkipContinueGame();
 		DelayedHide();
 	}
 

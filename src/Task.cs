@@ -421,10 +421,8 @@ public class Task : MonoBehaviour
         if (PlayerPrefs.GetString("describe3").Contains("collect 10 items per game"))
         {
             //每个物体加磁加到10为
-            if (MagnetTableScript.nowScore >= 10 )
+            if (MagnetTableScript.nowScore == 10 )
             {
-                if (MagnetTableScript.nowScore > 10)
-                { return; }
                 checkpoint_1(3); //执行累计次数加爱
             }
         }

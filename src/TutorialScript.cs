@@ -160,10 +160,12 @@ public class TutorialScript : MonoBehaviour
 			else
 			{
 				_counter--;
-				// Going back from the first screen is ignored and the counter stays at zero.
+				// Going back from the first screen is ignored and the counter stays at zero; the drag
+				// is still cleared, or later taps would be skipped.
 				if (_counter < 0)
 				{
 					_counter = 0;
+					StartCoroutine(SetDragZero());
 					return;
 				}
 				SwipeScreen(left: false);

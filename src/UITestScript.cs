@@ -38,12 +38,15 @@ public class UITestScript : MonoBehaviour {
 		// between gifts.
 		if((System.DateTime.Now - _lastCheck).TotalSeconds >= _giftTimer){
 			_lastCheck = System.DateTime.Now;
+			_gift.gameObject.SetActive(true);
 			_gift.Show();
 		} else {
 			if(_givePrize){
+				_prize.gameObject.SetActive(true);
 				_prize.Show();
 			}
 			else {
+				_coins.gameObject.SetActive(true);
 				_coins.Show();
 			}
 			_givePrize = !_givePrize;
@@ -55,8 +58,10 @@ public class UITestScript : MonoBehaviour {
 		_hud.TriggerAnimation();
 		// An even value from 0..9 is a half chance. Range(0,20) gives 0..19.
 		if(Random.Range(0,10)%2==0){
+			_continue.gameObject.SetActive(true);
 			_continue.Show(Random.Range(0,20));
 		} else {
+			_smallContinue.gameObject.SetActive(true);
 			_smallContinue.Show(Random.Range(0,20));
 		}
 	}	

@@ -1,7 +1,9 @@
 // Shared set-up for the tests: a clean scene and clean prefs for each test; the log lines the stand-ins write.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -10,6 +12,9 @@ public abstract class GameTest : IDisposable
     protected readonly List<string> Log = new List<string>();
     /// <summary>Exceptions the engine caught in game code; a test fails on any it leaves here.</summary>
     protected readonly List<string> Exceptions = new List<string>();
+
+    // The prefs live under a fresh HOME of the tests' own, never the player's.
+    static GameTest() => Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory().FullName);
 
     protected GameTest()
     {
@@ -39,6 +44,26 @@ public abstract class GameTest : IDisposable
         AudioSource source = sfx.AddComponent<AudioSource>();
         sfx.AddComponent<SFXControllerScript>();
         return source;
+    }
+
+    /// <summary>The HUD on its animator, with its labels.</summary>
+    protected static HudScript Hud(out Text best, out Text score, out Text coins) =>
+        Make<HudScript>(Make<Animator>().gameObject, "_bestScore", best = Make<Text>(), "_currentScore", score = Make<Text>(),
+            "_screenshotScore", Make<Text>(), "_coins", coins = Make<Text>());
+
+    /// <summary>A task slot with the nodes Task finds (the claim and done buttons hidden).</summary>
+    protected static GameObject Slot()
+    {
+        GameObject slot = new GameObject("slot");
+        foreach (string n in "ButtonShow ButtonHide ButtonFinish TaskReward TaskDescribe TaskSli Speedofprogress".Split())
+        {
+            GameObject c = new GameObject(n);
+            c.transform.SetParent(slot.transform);
+            c.AddComponent<Text>();
+            c.AddComponent<Image>();
+            c.SetActive(n != "ButtonShow" && n != "ButtonFinish");
+        }
+        return slot;
     }
 
     void OnLog(string condition, string stackTrace, LogType type)

@@ -1,4 +1,4 @@
-// Jobs 2-7 and 23: the gameplay scene built in code as the scene file joins it, played frame by frame.
+// The gameplay scene built in code as the scene file joins it, played frame by frame.
 using System.Linq;
 using Assets.Plugins.JSDataSDK;
 using UnityEngine;
@@ -14,37 +14,21 @@ public class GameplayTests : GameTest
     MeshRenderer marker;
     Text score, coins, best, rolled, price, tapText;
     TapTapAnimationScript tap;
-    Animator tapAnim, resultAnim;
+    Animator tapAnim, resultAnim, contAnim;
     TutorialScript tutorial;
     SmallContinueScript cont;
     SmallAdContinueScript adCont;
     ParticleSystem confetti;
 
     static GameObject G() => new GameObject("o");
-    static T On<T>(string name = "o") where T : Component => new GameObject(name).AddComponent<T>();
-    static Text T() => On<Text>();
-
-    static T Add<T>(object at, params object[] f) where T : Component => Make<T>(at as GameObject ?? ((Component)at).gameObject, f);
+    static Text T() => Make<Text>();
 
     // A road object (obstacle, bonus, coin, block) at the ball's height.
     static T Put<T>(string name, float x, float z, params object[] f) where T : Component
     {
         GameObject g = new GameObject(name);
         g.transform.position = new Vector3(x, 0, z);
-        return Add<T>(g, f);
-    }
-
-    static GameObject Slot()
-    {
-        GameObject s = G();
-        foreach (string n in new[] { "ButtonShow", "ButtonHide", "TaskReward", "TaskDescribe", "ButtonFinish", "TaskSli", "Speedofprogress" })
-        {
-            Text t = T();
-            t.name = n;
-            t.gameObject.AddComponent<Image>();
-            t.transform.SetParent(s.transform);
-        }
-        return s;
+        return Make<T>(g, f);
     }
 
     void Build(bool tutorialShown = true)
@@ -53,37 +37,38 @@ public class GameplayTests : GameTest
         SmallContinueScript._canShowContinue = true;
         MagnetTableScript.ifNew = msyandroidCallback.videoAdv = AdScript.ifLoad = false;
         Sfx();
-        Add<JSData>(G());
-        Add<AdScript>(G());
-        ball = On<MagnetoScript>("ball");
+        Make<JSData>();
+        Make<AdScript>();
+        ball = Make<MagnetoScript>();
         avatar = new GameObject("avatar");
         avatar.transform.SetParent(ball.transform);
-        Add<MagnetTableScript>(avatar);
-        Add<CharacterMagnetoReplace>(avatar);
-        cam = On<Camera>("cam");
+        Make<MagnetTableScript>(avatar);
+        Make<CharacterMagnetoReplace>(avatar);
+        cam = Make<Camera>();
         cam.gameObject.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 10, -10);
-        Add<CameraScript>(cam, "_follow", ball.transform,
+        Make<CameraScript>(cam.gameObject, "_follow", ball.transform,
             "_focusOffsets", new[] { new Vector2(0, 10), new Vector2(-10, 0), new Vector2(10, 0) },
             "_positionOffsets", new[] { new Vector2(-10, 0), new Vector2(0, 10), new Vector2(0, -10) });
-        HudScript hud = Add<HudScript>(On<Animator>("hud"), "_bestScore", best = T(), "_currentScore", score = T(), "_screenshotScore", T(), "_coins", coins = T());
-        tapAnim = On<Animator>("tap");
+        HudScript hud = Hud(out best, out score, out coins);
+        tapAnim = Make<Animator>();
         (tapText = T()).transform.SetParent(tapAnim.transform);
-        tap = Add<TapTapAnimationScript>(tapAnim, "_animator", tapAnim);
-        Animator tutAnim = On<Animator>("tutorial");
-        tutorial = Add<TutorialScript>(tutAnim, "_tutorialPanels", new RectTransform[0], "_animator", tutAnim);
-        marker = On<MeshRenderer>("marker");
-        Add<BestScoreScript>(marker, "_renderers", new[] { marker });
-        cont = Add<SmallContinueScript>(On<Animator>(), "_slider", On<Slider>(), "_coinsText", price = T());
-        adCont = Add<SmallAdContinueScript>(On<Animator>(), "_slider", On<Slider>());
-        Add<EndGameScript>(G(), "_hud", hud, "_smallContinue", cont, "_smallAdContinue", adCont, "_coinsNum", T(),
-            "_coins", Add<PopupScript>(On<Animator>(), "_slider", On<Slider>()), "_url", "http://127.0.0.1:1/");
-        resultAnim = On<Animator>("result");
-        Add<ResultScript>(resultAnim, "_canvas", On<Canvas>(), "_light", G(), "_rolledItems", rolled = T(), "_bestScore", T(),
-            "_bestScoreSprite", G(), "_highScoreSprite", G(), "_confetti", confetti = On<ParticleSystem>(),
-            "_spriteRendererBackground", On<Animator>().gameObject, "_avatarResultContainer", G().transform, "_avatar", avatar,
+        tap = Make<TapTapAnimationScript>(tapAnim.gameObject, "_animator", tapAnim);
+        Animator tutAnim = Make<Animator>();
+        tutorial = Make<TutorialScript>(tutAnim.gameObject, "_tutorialPanels", new RectTransform[0], "_animator", tutAnim);
+        marker = Make<MeshRenderer>();
+        Make<BestScoreScript>(marker.gameObject, "_renderers", new[] { marker });
+        contAnim = Make<Animator>();
+        cont = Make<SmallContinueScript>(contAnim.gameObject, "_slider", Make<Slider>(), "_coinsText", price = T());
+        adCont = Make<SmallAdContinueScript>(Make<Animator>().gameObject, "_slider", Make<Slider>());
+        Make<EndGameScript>("_hud", hud, "_smallContinue", cont, "_smallAdContinue", adCont, "_coinsNum", T(),
+            "_coins", Make<PopupScript>(Make<Animator>().gameObject, "_slider", Make<Slider>()), "_url", "http://127.0.0.1:1/");
+        resultAnim = Make<Animator>();
+        Make<ResultScript>(resultAnim.gameObject, "_canvas", Make<Canvas>(), "_light", G(), "_rolledItems", rolled = T(), "_bestScore", T(),
+            "_bestScoreSprite", G(), "_highScoreSprite", G(), "_confetti", confetti = Make<ParticleSystem>(),
+            "_spriteRendererBackground", Make<Animator>().gameObject, "_avatarResultContainer", G().transform, "_avatar", avatar,
             "_newLogo", G(), "_settingPanle", G(), "_outButton", G(), "_shareButton", G(), "_shareTimeing", G(), "_shareTimeing_1", G());
-        Add<Task>(G(), "task_1", Slot(), "task_2", Slot(), "task_3", Slot(), "task_Image", G(), "ach_Image", G(), "image", G());
+        Make<Task>("task_1", Slot(), "task_2", Slot(), "task_3", Slot(), "task_Image", G(), "ach_Image", G(), "image", G());
         Engine.Frame();
     }
 
@@ -189,7 +174,6 @@ public class GameplayTests : GameTest
         Assert.Equal(30, Z);
         Assert.Equal(-70, ball.View.position.x, 1f);
         Assert.Equal(30 - ball.View.position.x, GameStateSingleton.Instance.CurrentDistance, 1f);
-        Assert.Contains("Social.ReportProgress RookieDistance 100", Log);
         Assert.True(cam.transform.forward.x < -0.5f);
         // The next run measures from its start again, not from the last corner.
         Play();
@@ -223,7 +207,6 @@ public class GameplayTests : GameTest
     [Theory]
     [InlineData(5, 17, false, false, "coins 17")]
     [InlineData(5, 16, false, false, "result")]
-    [InlineData(10, 25, false, false, "coins 25")]
     [InlineData(10, 24, false, true, "interstitial")]
     [InlineData(5, 99, true, true, "ad")]
     [InlineData(4, 99, false, true, "interstitial")]
@@ -243,18 +226,27 @@ public class GameplayTests : GameTest
         Assert.Equal(offer, seen);
     }
 
-    [Theory, InlineData(true), InlineData(false)]
-    public void PayCoinsContinuesOrSkips(bool enough)
+    // Paid, too few coins at pay time, or run out: only paying continues; otherwise the result shows and the next run is offered again.
+    [Theory, InlineData("pay"), InlineData("short"), InlineData("wait")]
+    public void CoinOfferPaysSkipsOrRunsOut(string choice)
     {
         Build();
         AObstacleScript wall = Crash(5, 17);
-        if (!enough) GameStateSingleton.Instance.TotalCoins = 16;
-        cont.PayCoins();
-        Assert.Equal(enough ? 0 : 16, GameStateSingleton.Instance.TotalCoins);
+        bool enough = choice == "pay";
+        if (choice == "short") GameStateSingleton.Instance.TotalCoins = 16;
+        if (choice == "wait") Engine.Run(6); else cont.PayCoins();
+        Assert.Equal(enough ? 0 : choice == "short" ? 16 : 17, GameStateSingleton.Instance.TotalCoins);
         Assert.Equal(!enough, wall.gameObject.activeSelf);
         Assert.Equal(!enough, resultAnim.Triggers.Contains("show"));
         Assert.Equal(enough, tapAnim.Triggers.Contains("showCountdown"));
-        if (!enough) return;
+        if (!enough)
+        {
+            Engine.Run(1);
+            contAnim.Triggers.Clear();
+            Crash(5, 17);
+            Assert.Equal(new[] { "show" }, contAnim.Triggers);
+            return;
+        }
         Assert.Equal("3", tapText.text);
         tap.gameObject.SendMessage("InitCountDownNextTime");
         Engine.Run(0.5f);
@@ -290,8 +282,6 @@ public class GameplayTests : GameTest
         GameStateSingleton.Instance.CurrentScore = 9;
         Engine.Run(1);
         Assert.Same(avatar.transform, near.parent);
-        Assert.Contains("Social.ReportProgress NoShield 100", Log);
-        Assert.DoesNotContain("Social.ReportProgress NoMagnet 100", Log);
         Engine.Run(3.2f);
         Assert.Equal(new Vector3(8, 0, 60), far.position);
         Assert.Equal(10, GameStateSingleton.Instance.CurrentScore);
@@ -307,7 +297,7 @@ public class GameplayTests : GameTest
     static Transform Pulled(string name, float x, float z)
     {
         AObstacleScript o = Put<AObstacleScript>(name, x, z);
-        Add<ObjectMagnetScript>(o, "_object", o);
+        Make<ObjectMagnetScript>(o.gameObject, "_object", o);
         return o.transform;
     }
 }

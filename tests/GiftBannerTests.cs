@@ -3,22 +3,15 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 9: the free-gift banner, the time server, the gift coins and the stored last check.
+// The free-gift banner, the time server, the gift coins and the stored last check.
 public class GiftBannerTests : GameTest
 {
-    public static T Ui<T>() where T : Component
-    {
-        GameObject g = new GameObject(typeof(T).Name);
-        g.AddComponent<RectTransform>();
-        return g.AddComponent<T>();
-    }
-
     /// <summary>The coins panel (hides itself on waking), with its total label.</summary>
     public static CoinsPanelScript Panel(out Text total)
     {
-        total = Ui<Text>();
-        return Make<CoinsPanelScript>("_addCoins", Ui<Text>(), "_allCoins", total, "_animator", Ui<Animator>(),
-            "_animator_Camera", Ui<Animator>(), "_cukierekSpriteRendererContainer", new GameObject(), "_canvas", Ui<Canvas>());
+        total = Make<Text>(Make<RectTransform>().gameObject);
+        return Make<CoinsPanelScript>("_addCoins", Make<Text>(), "_allCoins", total, "_animator", Make<Animator>(),
+            "_animator_Camera", Make<Animator>(), "_cukierekSpriteRendererContainer", new GameObject(), "_canvas", Make<Canvas>());
     }
 
     Text _timer, _getNow;
@@ -30,9 +23,9 @@ public class GiftBannerTests : GameTest
     void Scene(string url)
     {
         Sfx();
-        _timer = Ui<Text>(); _getNow = Ui<Text>(); _button = Ui<Button>(); _animator = Ui<Animator>();
-        _banner = Make<FreeGiftBannerScript>("_timer", _timer, "_greeGiftText", Ui<Text>(), "_getNowText", _getNow,
-            "_button", _button, "_animator", _animator, "_mainPanelAnimator", Ui<Animator>());
+        _timer = Make<Text>(); _getNow = Make<Text>(); _button = Make<Button>(); _animator = Make<Animator>();
+        _banner = Make<FreeGiftBannerScript>("_timer", _timer, "_greeGiftText", Make<Text>(), "_getNowText", _getNow,
+            "_button", _button, "_animator", _animator, "_mainPanelAnimator", Make<Animator>());
         Make<EndGameScript>("_url", url);
     }
 
@@ -67,6 +60,10 @@ public class GiftBannerTests : GameTest
         Engine.Run(1);
         Assert.Equal(110, GameStateSingleton.Instance.TotalCoins);
         Assert.Equal("110", total.text);
+        Engine.Run(1); // the banner switches back to its countdown on a tick that finds "get now" shown
+        Assert.True(_timer.enabled);
+        Assert.InRange(TimeSpan.Parse(_timer.text), new TimeSpan(11, 59, 57), new TimeSpan(12, 0, 0)); // the next gift
+        Assert.False(_button.interactable);
 
         _animator.Triggers.Clear();
         PreStarts(4);

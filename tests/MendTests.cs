@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static GiftBannerTests;
 
-// The mends to the first commit's broken joins (GAPS section 4).
+// Joins mended in the game's scripts, each through the script it mends.
 public class MendTests : GameTest
 {
     [Fact]
@@ -13,7 +13,7 @@ public class MendTests : GameTest
         GameObject g = new GameObject();
         g.AddComponent<Animator>();
         PopupScript popup = g.AddComponent<PopupScript>();
-        Slider slider = Ui<Slider>();
+        Slider slider = Make<Slider>();
         Engine.SetField(popup, "_slider", slider);
         g.SetActive(true);
         popup.Show();
@@ -88,7 +88,7 @@ public class MendTests : GameTest
     [Fact]
     public void OnlyTheMagnetCancelsTheNoMagnetReport()
     {
-        Make<HudScript>("_bestScore", Ui<Text>(), "_currentScore", Ui<Text>(), "_screenshotScore", Ui<Text>(), "_coins", Ui<Text>());
+        Hud(out _, out _, out _);
         MagnetoScript.OnPreStart(null);
         GameStateSingleton.Instance.CurrentScore = 10;
         const string report = "Social.ReportProgress NoMagnet 100";
@@ -119,9 +119,9 @@ public class MendTests : GameTest
     public void JarOneGameAchievementsReadTheMarkers()
     {
         GameObject show = new GameObject();
-        Text speed = Ui<Text>();
+        Text speed = Make<Text>();
         Realization cell = Make<Realization>("hideBtn", new GameObject(), "showBtn", show, "finBtn", new GameObject(),
-            "SpeedTxt", speed, "Skill", Ui<Image>());
+            "SpeedTxt", speed, "Skill", Make<Image>());
         SaveAchieventData save = Make<SaveAchieventData>();
         for (int i = 0; i < 10; i++) save.statistcsJar(1);
         cell.finish_Achevment(8);

@@ -1,4 +1,4 @@
-// Jobs that need no new class: splash, result panels, tutorial, settings, trophies, the UI harness.
+// Splash, result panels, tutorial, settings, trophies, the UI harness.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -101,12 +101,12 @@ public class MiscTests : GameTest
             Assert.Equal(915f * (2 - n), pages[2].anchoredPosition.x);
             for (int i = 0; i < 3; i++) Assert.Equal(i == n ? 1f : 0.3f, dots[i].color.a);
         }
-        Swipe(100, 500); // back from the first page: ignored
+        Swipe(100, 500); // back from the first page: ignored, and the next tap advances
         Page(0);
-        Swipe(500, 100);
-        Page(1);
         tut.OnTap();
         Engine.Run(1.1f);
+        Page(1);
+        Swipe(500, 100);
         Page(2);
         Swipe(100, 500);
         Page(1);
@@ -231,7 +231,7 @@ public class MiscTests : GameTest
         Assert.Empty(hud.GetComponent<Animator>().Triggers);
         Engine.Run(0.2f);
         Assert.Equal(new[] { "show" }, hud.GetComponent<Animator>().Triggers);
-        Assert.Single(new SmallContinueScript[] { cont, small }, c => c.GetComponent<Animator>().Triggers.Contains("show"));
+        Assert.Single(new SmallContinueScript[] { cont, small }, c => c.gameObject.activeSelf && c.GetComponent<Animator>().Triggers.Contains("show"));
         // The gift first, then coins and prize in turn.
         foreach (var p in new[] { pops[1], pops[2], pops[0], pops[2] })
         {
@@ -239,6 +239,8 @@ public class MiscTests : GameTest
             int n = t.Count;
             ui.CheckGift();
             Assert.Equal(n + 1, t.Count);
+            Assert.True(p.gameObject.activeSelf);
         }
+        Assert.DoesNotContain(Log, l => l.StartsWith("Coroutine"));
     }
 }

@@ -61,13 +61,12 @@ public class SdkTests : GameTest
         c = Trial();
         Engine.Frame();
         Assert.True(c.buyUI.activeSelf);
-        Make<msyandroidCallback>().paySuccess("ok");
+        Make<msyandroidCallback>().paySuccess("ok"); // while the buy screen pauses the game
         Assert.Equal(1, ChargeManagement.buy);
         Assert.Equal(1, PlayerPrefs.GetInt("HasBuy"));
-        Engine.Reset(); // the next start, paid
-        c = Trial();
-        Engine.Run(0.1f);
+        Engine.Frame();
         Assert.False(c.buyUI.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
         ChargeManagement.buy = 0;
     }
 

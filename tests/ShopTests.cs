@@ -1,5 +1,8 @@
-// Jobs 10 (prize machine), 11 (avatar shop), 12 (avatar effects and tones), 22 (rating dialog).
+// The prize machine, the avatar shop, avatar effects and tones, the rating dialog.
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -103,6 +106,7 @@ public class ShopTests : GameTest
         Game.TotalCoins = 199;
         Tap(); // too few coins
         Assert.False(Game.IsAvatarBought("lion"));
+        Assert.False(Game.SetCurrentAvatar("lion"));
         Game.TotalCoins = 250;
         Tap();
         Assert.Equal(50, Game.TotalCoins);
@@ -175,14 +179,33 @@ public class ShopTests : GameTest
         Assert.Equal("Legacy Shaders/VertexLit", skin.shader.name);
         Assert.Equal(1f, mainLight.shadowStrength);
 
-        // The HSV image effect starts disabled; SetHSVData stores the shown setup (none rendered: zeros).
-        var effect = Make<HSVColorCorrection>(cam.gameObject, "_HSVData", hsv);
+        // The HSV image effect starts disabled; enabled, with its sliders set, each rendered frame computes its matrix,
+        // and SetHSVData stores the shown setup.
+        var effect = Make<HSVColorCorrection>(cam.gameObject, "_HSVData", hsv, "_colorHSV", Channels());
         Engine.Frame();
         Assert.False(effect.enabled);
+        effect.enabled = true;
+        effect.RedHue = 90;
+        effect.GreenSaturation = 0.5f;
+        effect.BlueValue = 2;
+        Engine.Frame();
+        Assert.Equal(0.467f, effect.RX, 3);
+        Assert.Equal(0.7935f, effect.GY, 3);
+        Assert.Equal(2f, effect.BZ, 3);
         Engine.SetField(hsv, "_colorSetupName", HSVColorCorrection.ColorSetupName.Fox);
         effect.SetHSVData();
-        Assert.Equal(Vector3.zero, hsv.GetAvatarColorToneData(HSVColorCorrection.ColorSetupName.Fox).Red);
+        var fox = hsv.GetAvatarColorToneData(HSVColorCorrection.ColorSetupName.Fox);
+        Assert.Equal(new[] { new Vector3(90, 1, 1), new Vector3(0, 0.5f, 1), new Vector3(0, 1, 2) }, new[] { fox.Red, fox.Green, fox.Blue });
         Assert.Equal(new Vector3(0, 1, 1), hsv.GetAvatarColorToneData(HSVColorCorrection.ColorSetupName.Tiger).Red);
+    }
+
+    // The effect's red, green and blue channels, as the scene lists them.
+    static IList Channels()
+    {
+        Type hue = typeof(HSVColorCorrection).GetNestedType("ColorHue", BindingFlags.NonPublic);
+        IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(hue));
+        for (int i = 0; i < 3; i++) list.Add(Activator.CreateInstance(hue));
+        return list;
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Jobs 13 (daily tasks), 14 (achievements), 21 (game-service reports); the tables and counts they rest on.
+// Daily tasks, achievements and game-service reports; the tables and counts they rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,43 +14,24 @@ public class TaskTests : GameTest
     readonly List<GameObject> _slots = new List<GameObject>();
     GameObject _can;
 
-    // The task panel: three slots with the nodes Task.InitObj finds (claim and done buttons hidden); fresh achievement counts.
+    // The task panel: three slots; fresh achievement counts.
     Task Panel()
     {
         Make<SaveAchieventData>();
         _can = new GameObject("can") { tag = "Can" };
         _slots.Clear();
-        for (int i = 0; i < 3; i++)
-        {
-            _slots.Add(new GameObject("slot"));
-            foreach (var n in "ButtonShow ButtonHide ButtonFinish TaskReward TaskDescribe TaskSli Speedofprogress".Split())
-            {
-                var c = new GameObject(n);
-                c.transform.SetParent(_slots[i].transform);
-                c.AddComponent<Text>();
-                c.AddComponent<Image>();
-                c.SetActive(n != "ButtonShow" && n != "ButtonFinish");
-            }
-        }
+        for (int i = 0; i < 3; i++) _slots.Add(Slot());
         return Make<Task>("task_1", _slots[0], "task_2", _slots[1], "task_3", _slots[2],
             "task_Image", new GameObject("taskBadge"), "ach_Image", new GameObject("achBadge"));
     }
 
     GameObject Node(int slot, string name) => UnityFind.FindTheChildNode(_slots[slot], name).gameObject;
 
-    static HudScript Hud()
-    {
-        var g = new GameObject("hud");
-        g.AddComponent<Animator>();
-        return Make<HudScript>(g, "_bestScore", Make<Text>(), "_currentScore", Make<Text>(),
-            "_screenshotScore", Make<Text>(), "_coins", Make<Text>());
-    }
-
     // The game-over side: HUD, ads (none ready), the ball's avatar object and table; returns the ball.
     static MagnetoScript EndGameScene()
     {
         Sfx();
-        Make<EndGameScript>("_hud", Hud(), "_url", "http://127.0.0.1:1/"); // no time server
+        Make<EndGameScript>("_hud", Hud(out _, out _, out _), "_url", "http://127.0.0.1:1/"); // no time server
         Make<AdScript>();
         AdScript.ifLoad = msyandroidCallback.videoAdv = false;
         Make<CharacterMagnetoReplace>();
@@ -58,11 +39,12 @@ public class TaskTests : GameTest
         return Make<MagnetoScript>();
     }
 
-    // One game: start, glue the item n times, hit something bigger.
-    static void Play(MagnetoScript ball, AObstacleScript item, int n)
+    // One game: start, glue each item n times in turn, hit something bigger.
+    static void Play(MagnetoScript ball, int n, params AObstacleScript[] items)
     {
         ball.RestartGame();
-        for (int i = 0; i < n; i++) MagnetoScript.OnObstacleGlued(ball, item, i);
+        foreach (AObstacleScript item in items)
+            for (int i = 0; i < n; i++) MagnetoScript.OnObstacleGlued(ball, item, i);
         MagnetoScript.OnGameOver(ball);
     }
 
@@ -105,7 +87,7 @@ public class TaskTests : GameTest
         Assert.True(Node(0, "ButtonShow").activeSelf);
         Assert.Equal("MoveTxt(Clone)", _can.transform.GetChild(0).name);
 
-        Hud();
+        Hud(out _, out _, out _);
         Make<Taskcurrent>("ID", 1).getReward();
         Assert.Equal(30, Game.TotalCoins);
         Assert.True(Node(0, "ButtonFinish").activeSelf);
@@ -147,7 +129,7 @@ public class TaskTests : GameTest
         Task task = Panel();
         MagnetoScript ball = EndGameScene();
         PlayerPrefs.SetString("describe3", Row(16).Describe); // games with the chicken ball (the default)
-        Play(ball, new GameObject("bench").AddComponent<AObstacleScript>(), 10);
+        Play(ball, 10, new GameObject("bench").AddComponent<AObstacleScript>());
         Assert.Equal(1, PlayerPrefs.GetInt("checkpoint_3"));
         Assert.Equal((10, 1, 11), (PlayerPrefs.GetInt("statistcsBench"), PlayerPrefs.GetInt("statistcsDeath"), PlayerPrefs.GetInt("statistcsCumulative")));
         Assert.True(task.ach_Image.activeSelf);
@@ -197,20 +179,23 @@ public class TaskTests : GameTest
     {
         Panel();
         MagnetoScript ball = EndGameScene();
-        PlayerPrefs.SetString("describe3", Row(15).Describe);
+        // With "10 items per game" drawn, it counts once at the tenth item; later items still count for slot 1 and the achievements.
+        PlayerPrefs.SetString("describe1", Row(2).Describe); // three benches
+        PlayerPrefs.SetString("describe3", Row(14).Describe);
         var cone = new GameObject("Cone").AddComponent<AObstacleScript>();
-        Play(ball, cone, 9);
-        Play(ball, cone, 9);
+        Play(ball, 9, cone);
+        Play(ball, 9, cone);
         Assert.False(PlayerPrefs.HasKey("current_statisticsWarningColumn_10"));
-        Play(ball, cone, 30);
+        Play(ball, 30, cone, new GameObject("bench").AddComponent<AObstacleScript>());
         Assert.True(PlayerPrefs.HasKey("current_statisticsWarningColumn_10") && PlayerPrefs.HasKey("current_statisticsWarningColumn_30"));
-        Assert.Equal((48, 3), (PlayerPrefs.GetInt("statisticsWarningColumn"), PlayerPrefs.GetInt("statistcsDeath")));
+        Assert.Equal((48, 3, 3, 1), (PlayerPrefs.GetInt("statisticsWarningColumn"), PlayerPrefs.GetInt("statistcsDeath"),
+            PlayerPrefs.GetInt("checkpoint_1"), PlayerPrefs.GetInt("checkpoint_3")));
     }
 
     [Fact]
     public void GameServiceReportsReachSocial()
     {
-        Hud();
+        Hud(out _, out _, out _);
         Make<BestScoreScript>("_renderers", new MeshRenderer[0]);
         Engine.Frame(); // the best-score marker joins the events in Start
         var ball = Make<MagnetoScript>();

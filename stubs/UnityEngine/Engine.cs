@@ -28,7 +28,7 @@ namespace UnityEngine
         static int frame;
         static float fixedLeft;
 
-        // One frame: FixedUpdate steps, Start, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys.
+        // One frame: FixedUpdate steps, Start, Update, coroutines, LateUpdate, image effects, end-of-frame coroutines, destroys.
         public static void Frame(float seconds = 1f / 60f)
         {
             Flush();
@@ -47,6 +47,7 @@ namespace UnityEngine
             Call("Update");
             Resume(false);
             Call("LateUpdate");
+            Render();
             Resume(true);
             Flush();
         }
@@ -85,11 +86,11 @@ namespace UnityEngine
         internal static void Register(GameObject g) { g.inScene = true; objects.Add(g); }
         internal static IEnumerable<Object> Find(Type t) => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).Where(t.IsInstanceOfType);
 
-        static MethodInfo Message(Type type, string name)
+        static MethodInfo Message(Type type, string name, params Type[] args)
         {
             if (messages.TryGetValue((type, name), out var m)) return m;
             for (var t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                m = t.GetMethod(name, All, null, Type.EmptyTypes, null);
+                m = t.GetMethod(name, All, null, args, null);
             return messages[(type, name)] = m;
         }
 
@@ -111,6 +112,15 @@ namespace UnityEngine
                 if (g.activeInHierarchy)
                     foreach (var c in g.comps.ToArray())
                         if (c is MonoBehaviour b && b.on && b.started) Send(b, name);
+        }
+
+        // After the cameras render (nothing is drawn): OnRenderImage on each enabled behaviour of each enabled camera's object.
+        static void Render()
+        {
+            foreach (var cam in Find(typeof(Camera)).Cast<Camera>().Where(c => c.on).ToArray())
+                foreach (var c in cam.go.comps.ToArray())
+                    if (c is MonoBehaviour b && b.on && b.started && Message(b.GetType(), "OnRenderImage", typeof(RenderTexture), typeof(RenderTexture)) is MethodInfo m)
+                        Invoke(b, m, new object[] { new RenderTexture(Screen.width, Screen.height, 0), new RenderTexture(Screen.width, Screen.height, 0) });
         }
 
         static void Starts()

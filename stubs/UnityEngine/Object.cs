@@ -82,8 +82,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().ToArray();
+        public T GetComponentInChildren<T>() => Tree(false).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() => Tree(false).SelectMany(g => g.comps).OfType<T>().ToArray();
         public T GetComponentInParent<T>()
         {
             for (var t = tr; t != null; t = t.parent)
@@ -129,8 +129,8 @@ namespace UnityEngine
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 
         // A fresh copy for Instantiate: engine state reset, per-object lists not shared.

@@ -140,9 +140,8 @@ namespace UnityEngine
     {
         // Stand-in only: the clip last started by Play or PlayOneShot.
         public AudioClip LastPlayed;
-        public AudioClip clip { get; }
         public float volume { get; set; } = 1;
-        public void Play() => LastPlayed = clip;
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) => LastPlayed = clip;
     }
 

@@ -32,7 +32,6 @@ namespace UnityEngine
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        public static event Action quitting;
         internal static void Raise(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
 
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
@@ -46,7 +45,7 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static void Quit() { Debug.Log("Application.Quit"); quitting?.Invoke(); }
+        public static void Quit() => Debug.Log("Application.Quit");
         public static void LoadLevelAsync(int index) => SceneManager.LoadScene(index);
     }
 
