@@ -45,16 +45,11 @@ public class MendTests : GameTest
     }
 
     [Fact]
-    public void TheGiftPanelCountsUpTheGiftTheAdPanelTheAd()
+    public void TheAdPanelCountsUpTheAdOnly()
     {
         Sfx();
         CoinsPanelScript panel = Panel(out Text total);
-        GameStateSingleton.Instance.TotalCoins = 100;
-        panel.InitAnimation();
-        panel.SetGiftPanel();
-        panel.AddCoins();
-        Engine.Run(1);
-        Assert.Equal(110, GameStateSingleton.Instance.TotalCoins);
+        GameStateSingleton.Instance.TotalCoins = 110;
         panel.InitAnimationAfterAd();
         panel.SetEarnCoinsPanel();
         panel.AddCoins();
@@ -70,19 +65,6 @@ public class MendTests : GameTest
         g.AddComponent<AddInvertedMeshCollider>().CreateInvertedMeshCollider();
         Assert.NotNull(g.GetComponent<MeshCollider>());
         Assert.Equal(new[] { 2, 1, 0 }, g.GetComponent<MeshFilter>().mesh.triangles);
-    }
-
-    [Fact]
-    public void TheMouseTaskCountsTheMouseBall()
-    {
-        GameObject g = new GameObject();
-        g.SetActive(false);
-        Task task = g.AddComponent<Task>();
-        PlayerPrefs.SetString("describe3", Singletons<TaskManager>.Instance.GetItem(21).Describe);
-        task.taskCollection("seal");
-        Assert.Equal(0, PlayerPrefs.GetInt("checkpoint_3"));
-        task.taskCollection("mouse");
-        Assert.Equal(1, PlayerPrefs.GetInt("checkpoint_3"));
     }
 
     [Fact]

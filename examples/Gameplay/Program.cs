@@ -1,10 +1,5 @@
-// The start. This program does the host's part (what Unity's player would do) and no more: it starts
-// the time server stand-in, builds the gameplay scene in code as the scene file would (objects, the
-// game's own components, their serialized fields), presses Play, sends the overlay tap as its
-// animation event would, and runs frames at 60 a second until the ball hits something bigger and the
-// continue offer runs out. Then it prints what the HUD and the result screen show. The game's rules
-// stay the game's: a first run shows the tutorial (tapped through as a player would), and once the
-// 15-minute trial is used up the buy screen shows and the run stops there.
+// The start: does the host's part (Unity's player) and no more. It builds the gameplay scene in code
+// as the scene file would, plays one run at 60 frames a second and prints the HUD and result screen.
 using System;
 using Assets.Plugins.JSDataSDK;
 using UnityEngine;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine.SceneManagement;
 
@@ -141,7 +140,6 @@ namespace UnityEngine
     public sealed class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-        readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly Task<string> body;
         string err;
         // Frames take no real time here, so the request is answered within the frame that makes it.
@@ -150,7 +148,7 @@ namespace UnityEngine
         {
             try
             {
-                using var r = await http.GetAsync(url, cancel.Token).ConfigureAwait(false);
+                using var r = await http.GetAsync(url).ConfigureAwait(false);
                 var s = await r.Content.ReadAsStringAsync().ConfigureAwait(false);
                 if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
                 return s;
@@ -160,7 +158,7 @@ namespace UnityEngine
         public bool isDone => body.IsCompleted;
         public string error => isDone ? err : null;
         public string text => isDone ? body.Result : "";
-        public void Dispose() => cancel.Cancel();
+        public void Dispose() { }
     }
 
     // The Java side of the Android build is not here: a call is only logged.
