@@ -8,11 +8,10 @@ public abstract class AbsBehaviour<T> : MonoBehaviour where T : class, new()
 	{
 		get
 		{
-			// If no instance has woken yet, the getter builds one with new; for a MonoBehaviour
-			// that object is not attached to any GameObject.
+			// If no instance has woken yet, the getter adds one to a new GameObject.
 			if (_instance == null)
 			{
-				_instance = new T();
+				_instance = new GameObject(typeof(T).Name).AddComponent(typeof(T)) as T;
 			}
 			return _instance;
 		}

@@ -160,8 +160,9 @@ public class BestScoreScript : MonoBehaviour
 			SetBestScoreLine(block.Direction, block.transform.position, (GameStateSingleton.Instance.BestDistance - offset));
 		} else
 		{
-			// Otherwise the marker stays put, but if the block spawned within 10 units of it, the
-			// marker is pushed 10 units further along the current direction.
+			// Otherwise the marker lies on the current straight before the block; if the block spawned
+			// within 10 units of it, the marker is pushed 10 units back along the current direction,
+			// clear of the corner.
 			if (Vector3.Distance(block.transform.position, transform.position) < 10f)
 			{
 				Vector3 point = transform.position;

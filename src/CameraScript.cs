@@ -134,8 +134,8 @@ public class CameraScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Never ends by itself; the only thing that stops it is OffsetCoroutine, or a new
-	/// OffsetCoroutine run replacing it.
+	/// Never ends by itself; OffsetCoroutine stops it, as do a new OffsetCoroutine run replacing it
+	/// and a game over.
 	/// </summary>
 	IEnumerator InverseOffsetCoroutine()
 	{
@@ -210,8 +210,10 @@ public class CameraScript : MonoBehaviour
 	/// <summary>Event call method starting shake animation with default value </summary>
 	private void OnObstacleHit(MagnetoScript magneto)
 	{
-		// Stopping the offset ramp freezes _offset at its current value for the game-over view.
+		// Stopping the offset ramp and its drain freezes _offset at its current value for the
+		// game-over view.
 		if (_offsetCoroutine != null) StopCoroutine(_offsetCoroutine);
+		if (_inverseOffsetCoroutine != null) StopCoroutine(_inverseOffsetCoroutine);
 		Shake();
 	}
 	/// <summary>Event call method starting shake animation with default value </summary>

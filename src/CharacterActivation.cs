@@ -91,7 +91,7 @@ public class CharacterActivation : MonoBehaviour
 
     /// <summary>
     /// A tap counts only on the avatar already in front. Which button is active decides whether the
-    /// tap buys or plays.
+    /// tap buys or plays; with neither (Play has hidden both) it does nothing.
     /// </summary>
     private void CheckTap(Transform avatar)
     {
@@ -101,7 +101,7 @@ public class CharacterActivation : MonoBehaviour
             {
                 _purchaser.Buy();
             }
-            else
+            else if (SelectButton.gameObject.activeSelf)
             {
                 Play();
             }
@@ -519,12 +519,13 @@ public class CharacterActivation : MonoBehaviour
 
     /// <summary>
     /// Copies the renderer's material before changing the shader, so only this renderer is
-    /// affected. Each call makes one more material copy.
+    /// affected; the material it replaces is destroyed.
     /// </summary>
     private void SetColoredAvatar(MeshRenderer renderer)
     {
         Material mat = new Material(renderer.material);
         mat.shader = _coloredShader;
+        Destroy(renderer.material);
         renderer.material = mat;
     }
 
@@ -532,6 +533,7 @@ public class CharacterActivation : MonoBehaviour
     {
         Material mat = new Material(renderer.material);
         mat.shader = _grayscaleShader;
+        Destroy(renderer.material);
         renderer.material = mat;
     }
 

@@ -139,7 +139,7 @@ public class CoinsPanelScript : MonoBehaviour
 
 		while(GameStateSingleton.Instance.TotalCoins < maxCoins)
 		{
-			int coinsAdded = Convert.ToInt16(_allCoins.text) + 2;
+			int coinsAdded = Convert.ToInt32(_allCoins.text) + 2;
 			if (coinsAdded < maxCoins)
 			{
 				GameStateSingleton.Instance.TotalCoins = coinsAdded;

@@ -245,6 +245,7 @@ public class EndGameScript : MonoBehaviour
             DateTime date = succeed ? TimestampToDateTime(timestamp) : DateTime.Now;
             OnCheckDiff(succeed, GiftTimer - (int)(date - LastCheckDate()).TotalSeconds);
         }
+        wwwRequest.Dispose();
     }
 
     private void SetLastCheck(bool succeed, DateTime date)

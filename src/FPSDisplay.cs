@@ -63,7 +63,7 @@ public class FPSDisplay : MonoBehaviour
         int count = 0;
         for(int i = 0; i < animators.Length; i++)
         {
-            if(animators[i].enabled)
+            if(animators[i] != null && animators[i].enabled)
             {
                 count++;
             }

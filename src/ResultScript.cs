@@ -37,8 +37,7 @@ public class ResultScript : MonoBehaviour
     public static ResultScript rs;
     private Animator _animator;
     /// <summary>
-    /// Static toggle state outlives scene reloads, so a panel's open/closed flag persists after
-    /// LoginOut reloads the level.
+    /// Static toggle state; Awake clears it, as the panels of a newly loaded screen start closed.
     /// </summary>
     public static int settingNum=0;
     public static int shareNum=0;
@@ -57,6 +56,7 @@ public class ResultScript : MonoBehaviour
     void Awake()
     {
         rs = this;
+        settingNum = shareNum = 0;
         //Set main camera to canvas
         _canvas.worldCamera = Camera.main;
 

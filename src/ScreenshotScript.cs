@@ -93,6 +93,7 @@ public class ScreenshotScript : MonoBehaviour
                 ShareScript.ShareImage(path);
             }
         }
+        Destroy(screenShot);
     }
 
     public void ifTimeLineT()

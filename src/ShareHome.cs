@@ -47,6 +47,7 @@ public class ShareHome : MonoBehaviour
         mTexture.ReadPixels(mRect, 0, 0);
         mTexture.Apply();
         byte[] bytes = mTexture.EncodeToPNG();
+        Destroy(mTexture);
         File.WriteAllBytes(mFilePath, bytes);
         Debug.Log("路径:" + mFilePath);
 

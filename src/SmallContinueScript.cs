@@ -84,6 +84,7 @@ public class SmallContinueScript : MonoBehaviour
 			GameStateSingleton.Instance.TotalCoins -= _coinsToPay;
 			
             Interrupt();                        
+			_canShowContinue = true;
             
 			OnPayCoinsToContinue();
 			DelayedHide();

@@ -139,6 +139,12 @@ public class Task : MonoBehaviour
         PlayerPrefs.SetInt("checkpoint_1", 0);
         PlayerPrefs.SetInt("checkpoint_2", 0);
         PlayerPrefs.SetInt("checkpoint_3", 0);
+        PlayerPrefs.SetFloat("speed1", 0);
+        PlayerPrefs.SetFloat("speed2", 0);
+        PlayerPrefs.SetFloat("speed3", 0);
+        PlayerPrefs.DeleteKey("Finish_1");
+        PlayerPrefs.DeleteKey("Finish_2");
+        PlayerPrefs.DeleteKey("Finish_3");
     }
 
     /// <summary>
@@ -204,8 +210,9 @@ public class Task : MonoBehaviour
                 Init(); //执行初始化
             }
         }
-        // Example: at second 42 this waits 18 s.
+        // Example: at second 42 this waits 18 s, then checks again.
         yield return new WaitForSeconds(60 - now.Second);
+        StartCoroutine("UpdataTime");
     }
 
     /// <summary>
@@ -320,20 +327,22 @@ public class Task : MonoBehaviour
         }
 
         // Exact comparison with 1 holds because the cap stores 3/3, which is exactly 1.0f. Claimed
-        // (Finish_n present) shows the finished button; unclaimed shows the claim button. Slots
-        // below 1 are left untouched.
+        // (Finish_n present) shows the finished button; unclaimed shows the claim button and the
+        // badge, which a later claimed slot keeps. Slots below 1 are left untouched.
+        bool unclaimed = false;
         if (PlayerPrefs.GetFloat("speed1") == 1)
         {
             Debug.Log("完成任务");
             if (PlayerPrefs.HasKey("Finish_1")) //检查是否接收完奖励
             {
-                task_Image.SetActive(false);
+                task_Image.SetActive(unclaimed);
                 task1_ButtonShow.gameObject.SetActive(false);
                 task1_ButtonHide.gameObject.SetActive(false);
                 task1_ButtonFinsih.gameObject.SetActive(true);
             }
             else
             {
+                unclaimed = true;
                 task_Image.SetActive(true);
                 AbsBehaviour<CreateText>.Instance.CreateTxt();
                 task1_ButtonShow.gameObject.SetActive(true);
@@ -347,13 +356,14 @@ public class Task : MonoBehaviour
             Debug.Log("完成任务");
             if (PlayerPrefs.HasKey("Finish_2")) //检查是否接收完奖励
             {
-                task_Image.SetActive(false);
+                task_Image.SetActive(unclaimed);
                 task2_ButtonShow.gameObject.SetActive(false);
                 task2_ButtonHide.gameObject.SetActive(false);
                 task2_ButtonFinsih.gameObject.SetActive(true);
             }
             else
             {
+                unclaimed = true;
                 task_Image.SetActive(true);
                 AbsBehaviour<CreateText>.Instance.CreateTxt();
                 task2_ButtonShow.gameObject.SetActive(true);
@@ -366,13 +376,14 @@ public class Task : MonoBehaviour
             Debug.Log("完成任务");
             if (PlayerPrefs.HasKey("Finish_3")) //检查是否接收完奖励
             {
-                task_Image.SetActive(false);
+                task_Image.SetActive(unclaimed);
                 task3_ButtonShow.gameObject.SetActive(false);
                 task3_ButtonHide.gameObject.SetActive(false);
                 task3_ButtonFinsih.gameObject.SetActive(true);
             }
             else
             {
+                unclaimed = true;
                 task_Image.SetActive(true);
                 AbsBehaviour<CreateText>.Instance.CreateTxt();
                 task3_ButtonShow.gameObject.SetActive(true);

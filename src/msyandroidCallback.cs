@@ -271,7 +271,7 @@ public class msyandroidCallback : MonoBehaviour
 
         if (RuntimePlatform.Android == Application.platform)
         {
-            if (Input.GetKeyDown(KeyCode.Home))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 JSData.inst.exit();
             }

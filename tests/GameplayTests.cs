@@ -226,7 +226,7 @@ public class GameplayTests : GameTest
         Assert.Equal(offer, seen);
     }
 
-    // Paid, too few coins at pay time, or run out: only paying continues; otherwise the result shows and the next run is offered again.
+    // Paid, too few coins at pay time, or run out: only paying continues; otherwise the result shows. The next death is offered again.
     [Theory, InlineData("pay"), InlineData("short"), InlineData("wait")]
     public void CoinOfferPaysSkipsOrRunsOut(string choice)
     {
@@ -239,18 +239,17 @@ public class GameplayTests : GameTest
         Assert.Equal(!enough, wall.gameObject.activeSelf);
         Assert.Equal(!enough, resultAnim.Triggers.Contains("show"));
         Assert.Equal(enough, tapAnim.Triggers.Contains("showCountdown"));
-        if (!enough)
+        if (enough)
         {
-            Engine.Run(1);
-            contAnim.Triggers.Clear();
-            Crash(5, 17);
-            Assert.Equal(new[] { "show" }, contAnim.Triggers);
-            return;
+            Assert.Equal("3", tapText.text);
+            tap.gameObject.SendMessage("InitCountDownNextTime");
+            Engine.Run(0.5f);
+            Assert.True(Z > 15);
         }
-        Assert.Equal("3", tapText.text);
-        tap.gameObject.SendMessage("InitCountDownNextTime");
-        Engine.Run(0.5f);
-        Assert.True(Z > 15);
+        Engine.Run(1);
+        contAnim.Triggers.Clear();
+        Crash(5, 17);
+        Assert.Equal(new[] { "show" }, contAnim.Triggers);
     }
 
     [Theory, InlineData(true), InlineData(false)]

@@ -52,14 +52,14 @@ public class GiftBannerTests : GameTest
         while (_animator.Triggers.Count == 0 && n < 5) { MagnetoScript.OnPreStart(null); n++; }
         Assert.Single(_animator.Triggers);
 
-        GameStateSingleton.Instance.TotalCoins = 100;
+        GameStateSingleton.Instance.TotalCoins = 40000;
         _banner.BannerClicked();
         Assert.True(panel.gameObject.activeSelf);
         panel.AddCoins();
         Assert.InRange(double.Parse(PlayerPrefs.GetString(EndGameScript.LASTCHECKKEY)), Now() - 5, Now());
         Engine.Run(1);
-        Assert.Equal(110, GameStateSingleton.Instance.TotalCoins);
-        Assert.Equal("110", total.text);
+        Assert.Equal(40010, GameStateSingleton.Instance.TotalCoins);
+        Assert.Equal("40010", total.text);
         Engine.Run(1); // the banner switches back to its countdown on a tick that finds "get now" shown
         Assert.True(_timer.enabled);
         Assert.InRange(TimeSpan.Parse(_timer.text), new TimeSpan(11, 59, 57), new TimeSpan(12, 0, 0)); // the next gift

@@ -105,6 +105,11 @@ public class SdkTests : GameTest
         Assert.DoesNotContain("Application.Quit", Log);
         cb.Exit("sylanixGame exit");
         Assert.Contains("Application.Quit", Log);
+        Application.platform = RuntimePlatform.Android; // the device's back button
+        Input.SetKey(KeyCode.Escape, true);
+        Engine.Frame();
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Assert.Contains(Java + "_callExit()", Log);
 
         cb.video_State("fail");
         Assert.False(msyandroidCallback.videoAdv);

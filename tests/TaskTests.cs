@@ -98,10 +98,18 @@ public class TaskTests : GameTest
         PlayerPrefs.SetInt("Month", DateTime.Now.Month);
         PlayerPrefs.SetInt("Day", DateTime.Now.Day - 1);
         PlayerPrefs.SetInt("任务", 1);
-        Panel();
+        task = Panel();
         Assert.False(PlayerPrefs.HasKey("Finish_1"));
         Assert.Equal((0, 0f), (PlayerPrefs.GetInt("checkpoint_1"), PlayerPrefs.GetFloat("speed1")));
         Assert.Equal(drawn, PlayerPrefs.GetInt("Day") == DateTime.Now.Day);
+
+        // Items taken after that clear but before the 5:00 draw still count for the old tasks; the draw starts afresh.
+        PlayerPrefs.SetString("describe1", Row(2).Describe);
+        for (int i = 0; i < 3; i++) task.taskCollection("bench");
+        Make<Taskcurrent>("ID", 1).getReward();
+        task.getRandom();
+        task.Init();
+        Assert.Equal((0f, false), (Node(0, "TaskSli").GetComponent<Image>().fillAmount, PlayerPrefs.HasKey("Finish_1")));
     }
 
     [Fact]

@@ -60,7 +60,7 @@ namespace UnityEngine
             if (activeInHierarchy != before) Engine.Refresh(this);
         }
 
-        internal Component AddComponent(Type type)
+        public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.type) == null) AddComponent(r.type);

@@ -33,7 +33,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         internal static void Raise(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
 
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        // The setter is stand-in only: the host says which device it is.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = -1;
         public static string persistentDataPath
         {
@@ -99,7 +100,7 @@ namespace UnityEngine
         internal static void Reset() => loaded.Clear();
     }
 
-    public enum KeyCode { Delete = 127, Home = 278, Mouse0 = 323 }
+    public enum KeyCode { Escape = 27, Delete = 127, Mouse0 = 323 }
 
     public static class Input
     {

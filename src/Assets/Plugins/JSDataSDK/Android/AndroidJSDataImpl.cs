@@ -23,7 +23,7 @@ namespace Assets.Plugins.JSDataSDK.Android
                 }
                 catch (System.Exception e)
                 {
-                    System.Console.WriteLine("{0} Exception caught.", e);
+                    Debug.LogError(string.Format("{0} Exception caught.", e));
                 }
 
                 JSData.isEnable = true;
