@@ -139,9 +139,9 @@ public class Task : MonoBehaviour
         PlayerPrefs.SetInt("checkpoint_1", 0);
         PlayerPrefs.SetInt("checkpoint_2", 0);
         PlayerPrefs.SetInt("checkpoint_3", 0);
-        PlayerPrefs.SetFloat("speed1", 0);
-        PlayerPrefs.SetFloat("speed2", 0);
-        PlayerPrefs.SetFloat("speed3", 0);
+        PlayerPrefs.DeleteKey("speed1");
+        PlayerPrefs.DeleteKey("speed2");
+        PlayerPrefs.DeleteKey("speed3");
         PlayerPrefs.DeleteKey("Finish_1");
         PlayerPrefs.DeleteKey("Finish_2");
         PlayerPrefs.DeleteKey("Finish_3");
