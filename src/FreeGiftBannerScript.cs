@@ -163,9 +163,9 @@ public class FreeGiftBannerScript : MonoBehaviour
     /// Receives the remaining seconds from the time check; negative values clamp to zero. A failed
     /// check keeps the banner from auto-showing.
     /// </summary>
-    private void TimeChecker(bool succeed, int elapsed)
+    private void TimeChecker(bool succeed, int remaining)
     {
-        _counter = elapsed;
+        _counter = remaining;
         _counter = Math.Max(_counter, 0);
         _hasConnection = succeed;
 
