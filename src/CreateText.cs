@@ -11,10 +11,10 @@ public class CreateText : AbsBehaviour<CreateText> {
 		// The popup prefab comes from Resources under "MoveTxt" and is placed at the centre of the
 		// object tagged "Can".
 		GameObject obj = Instantiate(Resources.Load("MoveTxt")) as GameObject;
-		GameObject db=GameObject.FindGameObjectWithTag ("Can");
+		GameObject canvas=GameObject.FindGameObjectWithTag ("Can");
 		// Copying the layer makes the popup render with the canvas it is parented to.
-		obj.layer = db.layer;
-		obj.transform.SetParent (db.transform);
+		obj.layer = canvas.layer;
+		obj.transform.SetParent (canvas.transform);
 		obj.transform.localScale = Vector3.one;
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localRotation=Quaternion.Euler(0,0,0);
