@@ -82,8 +82,8 @@ public class ShadowButtonScript : MonoBehaviour
         return PlayerPrefs.GetInt(SHADOW_SETTINGS);
     }
 
-    public void SetShadowSetting (int isOn)
+    public void SetShadowSetting (int setting)
     {
-        PlayerPrefs.SetInt(SHADOW_SETTINGS, isOn);
+        PlayerPrefs.SetInt(SHADOW_SETTINGS, setting);
     }
 }
