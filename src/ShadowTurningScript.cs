@@ -26,9 +26,9 @@ public class ShadowTurningScript : MonoBehaviour
     /// 2 gives real hard shadows plus coin shadows. 1 gives no real shadows, with all fake and coin
     /// shadows on. 0 turns everything off. Other values change nothing.
     /// </summary>
-    private void EnableShadows(int isOn)
+    private void EnableShadows(int setting)
     {
-        switch (isOn)
+        switch (setting)
         {
             //ALLON
             case 2:

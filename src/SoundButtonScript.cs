@@ -22,22 +22,22 @@ public class SoundButtonScript : MonoBehaviour
 
     void Start()
     {
-        bool b = GetSoundSetting();
-        if (b)
+        bool isMainTitleOn = GetSoundSetting();
+        if (isMainTitleOn)
             _image.sprite = _on;
         else
             _image.sprite = _off;
 
         // Both settings write the same image, so the SFX state decides the icon that is shown.
-        bool a = GetSoundSFXSetting();
-        if (a)
+        bool isSfxOn = GetSoundSFXSetting();
+        if (isSfxOn)
             _image.sprite = _on;
         else
             _image.sprite = _off;
 
         // Raising both events at start lets listeners apply the saved state.
-        OnSoundSettingChangedMainTitle(b);
-        OnSoundSettingChangedMainSFX(a);
+        OnSoundSettingChangedMainTitle(isMainTitleOn);
+        OnSoundSettingChangedMainSFX(isSfxOn);
     }
 
     public void TriggerMainTitle()
