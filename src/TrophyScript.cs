@@ -8,11 +8,11 @@ public class TrophyScript : MonoBehaviour
 
 	private GameObject _tick;
 
-	private Image _current;
+	private Image _image;
 
 	private void Awake()
 	{
-		_current = GetComponent<Image>();
+		_image = GetComponent<Image>();
 		_tick = base.transform.GetChild(0).gameObject;
 		// The trophy counts as earned when its serialized name is stored as an obstacle in prefs.
 		if (GameStateSingleton.Instance.IsObstacleInPrefs(_name))
@@ -29,7 +29,7 @@ public class TrophyScript : MonoBehaviour
 	{
 		// Clearing the material drops the inactive look; the tick child stays in whatever state
 		// the prefab gave it.
-		_current.material = null;
+		_image.material = null;
 	}
 
 	public void SetInactiveTrophy()
