@@ -124,26 +124,26 @@ public class ChangeMaterials : MonoBehaviour {
 		for (int i = 0; i < _materials.Count; i++)
 		{
 			
-			// The channel vectors hold hue in degrees in x, saturation in y and value in z; a and
-			// b are value times saturation rotated by the hue.
-			float a = (setup.Red.z * setup.Red.y) * Mathf.Cos(setup.Red.x * Mathf.PI / 180);
-			float b = (setup.Red.z * setup.Red.y) * Mathf.Sin(setup.Red.x * Mathf.PI / 180);
-			float d = (setup.Green.z * setup.Green.y) * Mathf.Cos(setup.Green.x * Mathf.PI / 180);
-			float g = (setup.Green.z * setup.Green.y) * Mathf.Sin(setup.Green.x * Mathf.PI / 180);
-			float i1 = (setup.Blue.z * setup.Blue.y) * Mathf.Cos(setup.Blue.x * Mathf.PI / 180);
-			float o = (setup.Blue.z * setup.Blue.y) * Mathf.Sin(setup.Blue.x * Mathf.PI / 180);
+			// The channel vectors hold hue in degrees in x, saturation in y and value in z; each
+			// Vsu/Vsw pair is value times saturation times the cosine/sine of the hue.
+			float redVsu = (setup.Red.z * setup.Red.y) * Mathf.Cos(setup.Red.x * Mathf.PI / 180);
+			float redVsw = (setup.Red.z * setup.Red.y) * Mathf.Sin(setup.Red.x * Mathf.PI / 180);
+			float greenVsu = (setup.Green.z * setup.Green.y) * Mathf.Cos(setup.Green.x * Mathf.PI / 180);
+			float greenVsw = (setup.Green.z * setup.Green.y) * Mathf.Sin(setup.Green.x * Mathf.PI / 180);
+			float blueVsu = (setup.Blue.z * setup.Blue.y) * Mathf.Cos(setup.Blue.x * Mathf.PI / 180);
+			float blueVsw = (setup.Blue.z * setup.Blue.y) * Mathf.Sin(setup.Blue.x * Mathf.PI / 180);
 
-			// With saturation 1 and hue 0, a is V and b is 0, so RX is V, RY is 0 and RZ is 0: the
-			// red channel is just scaled by V.
-			RX = 0.299f * setup.Red.z + 0.701f * a + 0.168f * b;
-			RY = 0.587f * setup.Red.z - 0.587f * a + 0.330f * b;
-			RZ = 0.114f * setup.Red.z - 0.114f * a - 0.497f * b;
-			GX = 0.299f * setup.Green.z - 0.299f * d - 0.328f * g;
-			GY = 0.587f * setup.Green.z + 0.413f * d + 0.035f * g;
-			GZ = 0.114f * setup.Green.z - 0.114f * d + 0.292f * g;
-			BX = 0.299f * setup.Blue.z - 0.300f * i1 + 1.250f * o;
-			BY = 0.587f * setup.Blue.z - 0.588f * i1 - 1.050f * o;
-			BZ = 0.114f * setup.Blue.z + 0.886f * i1 - 0.203f * o;
+			// With saturation 1 and hue 0, redVsu is V and redVsw is 0, so RX is V, RY is 0 and RZ is 0:
+			// the red channel is just scaled by V.
+			RX = 0.299f * setup.Red.z + 0.701f * redVsu + 0.168f * redVsw;
+			RY = 0.587f * setup.Red.z - 0.587f * redVsu + 0.330f * redVsw;
+			RZ = 0.114f * setup.Red.z - 0.114f * redVsu - 0.497f * redVsw;
+			GX = 0.299f * setup.Green.z - 0.299f * greenVsu - 0.328f * greenVsw;
+			GY = 0.587f * setup.Green.z + 0.413f * greenVsu + 0.035f * greenVsw;
+			GZ = 0.114f * setup.Green.z - 0.114f * greenVsu + 0.292f * greenVsw;
+			BX = 0.299f * setup.Blue.z - 0.300f * blueVsu + 1.250f * blueVsw;
+			BY = 0.587f * setup.Blue.z - 0.588f * blueVsu - 1.050f * blueVsw;
+			BZ = 0.114f * setup.Blue.z + 0.886f * blueVsu - 0.203f * blueVsw;
 
 			// The coefficients do not depend on i, so every material gets the same nine values;
 			// only the assignment needs to be inside the loop.

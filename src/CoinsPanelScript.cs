@@ -139,10 +139,10 @@ public class CoinsPanelScript : MonoBehaviour
 
 		while(GameStateSingleton.Instance.TotalCoins < maxCoins)
 		{
-			int coinsAdded = Convert.ToInt32(_allCoins.text) + 2;
-			if (coinsAdded < maxCoins)
+			int nextTotal = Convert.ToInt32(_allCoins.text) + 2;
+			if (nextTotal < maxCoins)
 			{
-				GameStateSingleton.Instance.TotalCoins = coinsAdded;
+				GameStateSingleton.Instance.TotalCoins = nextTotal;
 			} else
 			{
 				GameStateSingleton.Instance.TotalCoins = maxCoins;

@@ -7,7 +7,7 @@ public class Guang : MonoBehaviour {
     public Sprite[] sprites;
     private float time;
     private int index;
-    private int i = 6;
+    private int spriteCount = 6;
     private float eventtime = 0.15f;  
 	void Start () {
 	
@@ -17,7 +17,7 @@ public class Guang : MonoBehaviour {
         time += Time.deltaTime;  
         // Rounds instead of truncating, so the first frame lasts half a step. The sprites array
         // needs at least six entries.
-        index = (System.Convert.ToInt32(time / eventtime) % i);  
+        index = (System.Convert.ToInt32(time / eventtime) % spriteCount);  
         GetComponent<SpriteRenderer>().sprite = sprites[index]; 
 	}
 }
