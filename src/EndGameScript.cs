@@ -40,7 +40,7 @@ public class EndGameScript : MonoBehaviour
     public static readonly string LASTCHECKKEY = "LAST_CHECK_KEY";
     public static readonly int GiftTimer = 12 * 60 * 60;
 
-    public delegate void EndGameHandler(bool succeed, int elapsed);
+    public delegate void EndGameHandler(bool succeed, int remaining);
     public static EndGameHandler OnCheckDiff = delegate (bool a, int b)
     {
 

@@ -111,22 +111,22 @@ public class HSVColorCorrection : ImageEffectBase
 	{			
 		// The same matrix as in ChangeMaterials, with inputs taken from the inspector list, is
 		// rebuilt on every rendered frame.
-		float a = (_colorHSV[0].Value * _colorHSV[0].Saturation) * Mathf.Cos(_colorHSV[0].Hue * Mathf.PI / 180);
-		float b = (_colorHSV[0].Value * _colorHSV[0].Saturation) * Mathf.Sin(_colorHSV[0].Hue * Mathf.PI / 180);
-		float d = (_colorHSV[1].Value * _colorHSV[1].Saturation) * Mathf.Cos(_colorHSV[1].Hue * Mathf.PI / 180);
-		float g = (_colorHSV[1].Value * _colorHSV[1].Saturation) * Mathf.Sin(_colorHSV[1].Hue * Mathf.PI / 180);
-		float i = (_colorHSV[2].Value * _colorHSV[2].Saturation) * Mathf.Cos(_colorHSV[2].Hue * Mathf.PI / 180);
-		float r = (_colorHSV[2].Value * _colorHSV[2].Saturation) * Mathf.Sin(_colorHSV[2].Hue * Mathf.PI / 180);
+		float redVsu = (_colorHSV[0].Value * _colorHSV[0].Saturation) * Mathf.Cos(_colorHSV[0].Hue * Mathf.PI / 180);
+		float redVsw = (_colorHSV[0].Value * _colorHSV[0].Saturation) * Mathf.Sin(_colorHSV[0].Hue * Mathf.PI / 180);
+		float greenVsu = (_colorHSV[1].Value * _colorHSV[1].Saturation) * Mathf.Cos(_colorHSV[1].Hue * Mathf.PI / 180);
+		float greenVsw = (_colorHSV[1].Value * _colorHSV[1].Saturation) * Mathf.Sin(_colorHSV[1].Hue * Mathf.PI / 180);
+		float blueVsu = (_colorHSV[2].Value * _colorHSV[2].Saturation) * Mathf.Cos(_colorHSV[2].Hue * Mathf.PI / 180);
+		float blueVsw = (_colorHSV[2].Value * _colorHSV[2].Saturation) * Mathf.Sin(_colorHSV[2].Hue * Mathf.PI / 180);
 
-		RX = 0.299f * _colorHSV[0].Value + 0.701f * a + 0.168f * b;
-		RY = 0.587f * _colorHSV[0].Value - 0.587f * a + 0.330f * b;
-		RZ = 0.114f * _colorHSV[0].Value - 0.114f * a - 0.497f * b;
-		GX = 0.299f * _colorHSV[1].Value - 0.299f * d - 0.328f * g;
-		GY = 0.587f * _colorHSV[1].Value + 0.413f * d + 0.035f * g;
-		GZ = 0.114f * _colorHSV[1].Value - 0.114f * d + 0.292f * g;
-		BX = 0.299f * _colorHSV[2].Value - 0.300f * i + 1.250f * r;
-		BY = 0.587f * _colorHSV[2].Value - 0.588f * i - 1.050f * r;
-		BZ = 0.114f * _colorHSV[2].Value + 0.886f * i - 0.203f * r;
+		RX = 0.299f * _colorHSV[0].Value + 0.701f * redVsu + 0.168f * redVsw;
+		RY = 0.587f * _colorHSV[0].Value - 0.587f * redVsu + 0.330f * redVsw;
+		RZ = 0.114f * _colorHSV[0].Value - 0.114f * redVsu - 0.497f * redVsw;
+		GX = 0.299f * _colorHSV[1].Value - 0.299f * greenVsu - 0.328f * greenVsw;
+		GY = 0.587f * _colorHSV[1].Value + 0.413f * greenVsu + 0.035f * greenVsw;
+		GZ = 0.114f * _colorHSV[1].Value - 0.114f * greenVsu + 0.292f * greenVsw;
+		BX = 0.299f * _colorHSV[2].Value - 0.300f * blueVsu + 1.250f * blueVsw;
+		BY = 0.587f * _colorHSV[2].Value - 0.588f * blueVsu - 1.050f * blueVsw;
+		BZ = 0.114f * _colorHSV[2].Value + 0.886f * blueVsu - 0.203f * blueVsw;
 
 		HSVRed = new Vector3(_colorHSV[0].Hue, _colorHSV[0].Saturation, _colorHSV[0].Value);
 		HSVGreen = new Vector3(_colorHSV[1].Hue, _colorHSV[1].Saturation, _colorHSV[1].Value);

@@ -106,7 +106,7 @@ public class PrizePanelAvatar : MonoBehaviour
     {
         // RandomAvatar returns an empty string, not null, when nothing matches, so that result
         // passes this check.
-        String avatar = RandomAvatar(); ;
+        String avatar = RandomAvatar();
 
         if (avatar == null)
         {

@@ -18,7 +18,7 @@ public class ShadowButtonScript : MonoBehaviour
 
     public static readonly string SHADOW_SETTINGS = "shadows";
 
-    public delegate void ShadowHandler (int isOn);
+    public delegate void ShadowHandler (int setting);
     public static ShadowHandler OnShadowSettingChanged = (s) => {};
 
     private void Start ()
